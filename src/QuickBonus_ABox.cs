@@ -1,0 +1,10 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+/// <summary>
+/// Empty component with no fields or methods.
+/// </summary>
+public class QuickBonus_ABox : MonoBehaviour
+{
+   
+}

@@ -1,0 +1,18 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+/// <summary>
+/// Empty component with only stub Unity callbacks.
+/// </summary>
+public class XCoinGameButton : MonoBehaviour {
+
+	// Use this for initialization
+	void Start () {
+		
+	}
+	
+	// Update is called once per frame
+	void Update () {
+		
+	}
+}
