@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using LitJson;
 using System.Security.Cryptography;
 using System.Text;
 using UnityEngine;
@@ -363,7 +364,7 @@ public class SBool
     /// 构造
     /// </summary>
     /// <param name="key"></param>
-    public SBool(string key, bool defValue)
+    public SBool(string key, bool defValue = false)
     {
         this.key = key;
         this.defData = defValue;

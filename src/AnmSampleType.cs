@@ -1,0 +1,8 @@
+/// <summary>
+/// How AudioSpectrue turns spectrum samples into bar values.
+/// </summary>
+public enum AnmSampleType
+{
+    Average,
+    Random
+}

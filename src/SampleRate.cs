@@ -1,0 +1,7 @@
+/// <summary>
+/// Number of spectrum samples read by AudioSpectrue.
+/// </summary>
+public enum SampleRate
+{
+    S64 = 64
+}

@@ -1,0 +1,9 @@
+// Stand-in for GooglePlayGames.BasicApi.ResponseStatus (Google Play Games plug-in).
+namespace GooglePlayGames.BasicApi
+{
+    public enum ResponseStatus
+    {
+        Success = 1,
+        InternalError = -2
+    }
+}

@@ -1,0 +1,40 @@
+using System;
+using System.IO;
+using System.Reflection;
+using UnityEngine;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+/// <summary>
+/// Puts the engine stand-in, the saved prefs and the game's singletons back to a fresh start.
+/// </summary>
+public static class GameReset
+{
+    public static void Run(int seed = 1)
+    {
+        UnityHost.Reset();
+        UnityHost.log = line => { };
+        PlayerPrefs.path = Path.Combine(Path.GetTempPath(), "slot-tests-playerprefs.json");
+        PlayerPrefs.DeleteAll();
+        UnityEngine.Random.InitState(seed);
+        UnityIAPManager.paysForTests = false;
+        Messenger.Cleanup();
+        foreach (var type in typeof(GameData).Assembly.GetTypes())
+        {
+            foreach (var field in type.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic))
+            {
+                if (field.FieldType == type && !field.IsLiteral && !field.IsInitOnly && !type.IsEnum)
+                {
+                    field.SetValue(null, null);
+                }
+            }
+        }
+    }
+
+    /// <summary>A new active GameObject with the component, woken as Unity would.</summary>
+    public static T Make<T>(string name = null) where T : Component
+    {
+        return new GameObject(name ?? typeof(T).Name).AddComponent<T>();
+    }
+}
