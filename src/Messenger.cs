@@ -79,13 +79,15 @@ public static class Messenger
     }
 
     /// <summary>
-    /// A copy, so listeners may add or remove listeners while a broadcast runs.
+    /// A copy, so listeners may add or remove listeners while a broadcast runs. Listeners of
+    /// destroyed objects (a level left behind) are dropped first.
     /// </summary>
     private static Delegate[] GetListeners(string eventType)
     {
         List<Delegate> listeners;
         if (eventTable.TryGetValue(eventType, out listeners))
         {
+            listeners.RemoveAll(listener => listener.Target is UnityEngine.Object && (UnityEngine.Object)listener.Target == null);
             return listeners.ToArray();
         }
         return new Delegate[0];

@@ -32,6 +32,22 @@ public static class GameReset
         }
     }
 
+    /// <summary>A fresh start in the host, as `dotnet run --project example` does, stepping
+    /// faster than the clock.</summary>
+    public static void Boot(bool testMode = false, int seed = 1)
+    {
+        Run(seed);
+        Host.pace = 0.05f;
+        Host.print = line => { };
+        Host.Boot(testMode);
+    }
+
+    /// <summary>The screen's rows as the host prints them.</summary>
+    public static string Screen()
+    {
+        return string.Join("\n", Host.Screen());
+    }
+
     /// <summary>A new active GameObject with the component, woken as Unity would.</summary>
     public static T Make<T>(string name = null) where T : Component
     {

@@ -82,6 +82,10 @@ namespace UnityEngine
                 SetTransform(rect);
                 return rect;
             }
+            foreach (RequireComponent required in type.GetCustomAttributes(typeof(RequireComponent), true))
+            {
+                if (GetComponent(required.m_Type0) == null) AddComponent(required.m_Type0);
+            }
             var component = (Component)Activator.CreateInstance(type, true);
             Attach(component);
             UnityHost.Added(component);
