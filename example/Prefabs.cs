@@ -58,7 +58,9 @@ public static class Prefabs
         var root = Templates.Blank("Modules/InGameUI/InGameUI");
         var spin = Templates.Child<UISpin>(root.transform, "UISpin");
         Templates.Fill(spin);
-        Templates.Fill(Templates.Child<BetView>(root.transform, "BetView"));
+        var bet = Templates.Child<BetView>(root.transform, "BetView");
+        Templates.Fill(bet);
+        bet.betLockLogo.SetActive(false);
         var exp = Templates.Child<ExpView>(root.transform, "ExpView");
         Templates.Fill(exp);
         Templates.Add<AnmTextUI>(exp.expText.gameObject);

@@ -70,6 +70,9 @@ public static class Scenes
         var ball = Templates.Child<MiniGame_ClickFootBall>(lobby, "MiniGame_ClickFootBall");
         Templates.Fill(ball);
         ball.mask.SetActive(false);
+        // The ball's collider rides on the ball, which shows when it flies.
+        ball.footBallButton.transform.SetParent(ball.aFootBall.transform, false);
+        ball.aFootBall.SetActive(false);
         ball.footBallButton.radius = 60f;
         root.SetActive(true);
     }
@@ -78,9 +81,9 @@ public static class Scenes
     {
         var view = Templates.Child<HourBonusView>(lobby, "HourBonusView");
         Templates.Fill(view);
-        Templates.Child<Text>(view.bonusButton, "Text");
+        Templates.Child<Text>(view.bonusButton, "Text").text = "COLLECT";
         Templates.Child<Text>(view.bonusButton, "value");
-        Templates.Child<Text>(view.bonusButton, "spinText");
+        Templates.Child<Text>(view.bonusButton, "spinText").text = "SPIN";
         Templates.Child<Text>(view, "credits");
         Templates.Child(view, "coinLogo");
         for (int i = 0; i < view.lightCount; i++)

@@ -87,5 +87,6 @@ public class ALevel10Gift : MonoBehaviour
 
         tips.gameObject.SetActive(true);
         openPart.gameObject.SetActive(true);
+        SlotLevel10.InstamceSlotLevel10.GiftOpened();
     }
 }

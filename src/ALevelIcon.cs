@@ -51,11 +51,12 @@ public class ALevelIcon : MonoBehaviour
     }
 
     /// <summary>
-    /// Saves the level as unlocked. The lock stays up for the caller's animation (the lobby ball
-    /// shakes it and scales it away); the next lobby hides it.
+    /// Saves the level as unlocked and hides the lock (the lobby ball calls it when its lock
+    /// animation ends).
     /// </summary>
     public void UnLockThisLevel()
     {
         isUnlocked.data = true;
+        lockLogo.SetActive(false);
     }
 }

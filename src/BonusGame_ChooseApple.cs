@@ -31,7 +31,10 @@ public class BonusGame_ChooseApple : AMiniGame
     // Use this for initialization
     void Start()
     {
-
+        foreach (Button apple in GetComponentsInChildren<Button>())
+        {
+            apple.onClick.AddListener(PLayGame);
+        }
     }
 
     // Update is called once per frame
@@ -41,7 +44,6 @@ public class BonusGame_ChooseApple : AMiniGame
     }
     /// <summary>
     /// startBet, bonusCount and endAction are handed to MiniGameView, which creates the view.
-    /// PLayGame has no body, so this game never ends by itself.
     /// </summary>
     public static BonusGame_ChooseApple Show(float startBet, int bonusCount, Action<float> endAction)
     {
@@ -50,6 +52,8 @@ public class BonusGame_ChooseApple : AMiniGame
     }
     public void PLayGame()
     {
-
+        totalWinCoins = startBet * allBets[allBets.Count - 1];
+        GameData.Instance.WinCoins(totalWinCoins);
+        GameOver();
     }
 }

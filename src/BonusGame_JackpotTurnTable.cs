@@ -65,6 +65,7 @@ public class BonusGame_JackpotTurnTable : AMiniGame
         
         int len = resultsTexts.Count;
         int result = UnityEngine.Random.Range(0,len);
+        resultValue = int.Parse(resultsTexts[result].text);
         float angle = 360f/len;
         // Ten full turns plus the slot's angle, offset by 90 and a ±14 degree jitter, all
         // negative. Example: 8 slots, result 2 gives -(3600 + 90 + 90) = -3780 before the jitter.
@@ -76,16 +77,15 @@ public class BonusGame_JackpotTurnTable : AMiniGame
         // 0.3.
         turntableTrans.DOLocalRotate(new Vector3(0,0,toAngle - 720),10,RotateMode.FastBeyond360)
             .SetEase(Ease.OutBack,(randomX),4)
-            .OnComplete(delegate
-            {
-                
-            });
+            .OnComplete(ShowResult);
 
     }
 
     void ShowResult()
     {
-        
+        totalWinCoins = resultValue * startBet;
+        GameData.Instance.WinCoins(totalWinCoins);
+        GameOver();
     }
 
 }

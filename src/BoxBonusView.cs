@@ -44,6 +44,7 @@ public class BoxBonusView : MonoBehaviour
         winAnm = transform.Find("winAnm").gameObject;
 
         startButton.onClick.AddListener(Play);
+        closeButton.onClick.AddListener(CloseView);
     }
 
     /// <summary>
@@ -162,7 +163,9 @@ public class BoxBonusView : MonoBehaviour
 
     void CloseView()
     {
-
+        CollectBonus();
+        TopUI.instance.CloseMask();
+        Destroy(gameObject);
     }
 
 }

@@ -32,11 +32,12 @@ public class Cards : MonoBehaviour
     private void Awake()
     {
         instance = this;
+        // Gathered in Awake so the levels' Start, which may run first, finds the grid.
+        InitCards();
     }
 
     private void Start()
     {
-        InitCards();   
         AddListeners();
     }
 

@@ -11,7 +11,7 @@ public class MegaBetButton : MonoBehaviour
         // BaseLevel.instance must already be set when this Awake runs. These listeners stay
         // registered while the button is inactive, so it can still reappear.
         BaseLevel.instance.AddStepListen(LevelSteps.ARoundEnd, ()=>{
-            if(BaseLevel.instance.aRoundReuslt.NormalWinCredits > 0){
+            if(BaseLevel.instance.aRoundReuslt.hasMegaBet){
                 Show();
             }
         });

@@ -36,10 +36,10 @@ public class MiniGame_ClickFootBall : MonoBehaviour
                                         "coinProbty=0.25," +
                                         "adProbty=0.15," +
                                         "unlockProbty=0.1," +
-                                        "piggyBankProbty=0.2, " +
-                                        "coinsValue = 500," +
-                                        "bigCoinsProbty = 0.02," +
-                                        "bigCoinsValue = 10000";
+                                        "piggyBankProbty=0.2," +
+                                        "coinsValue=500," +
+                                        "bigCoinsProbty=0.02," +
+                                        "bigCoinsValue=10000";
     private Dictionary<string,string> clickFootBallConfig = new Dictionary<string,string>();
     public SInt clickTimes ;
 
@@ -103,9 +103,7 @@ public class MiniGame_ClickFootBall : MonoBehaviour
         clickFootBallConfig = UnityRemoteConfig.Instance.GetConfigDic(configKey,defConfigStr);
         flyDeltaTime = clickFootBallConfig.GetFloat("flyDeltaTime",10);
         coinProbty = clickFootBallConfig.GetFloat("coinProbty",0.3f);
-        // Reads the ad chance from the "levelAddCredits" key, not "adProbty", so the adProbty
-        // entry in the config string is not used here.
-        adProbty = clickFootBallConfig.GetFloat("levelAddCredits",0.15f);
+        adProbty = clickFootBallConfig.GetFloat("adProbty",0.15f);
         piggyBankProbty = clickFootBallConfig.GetFloat("piggyBankProbty",0.2f);
         unlockProbty = clickFootBallConfig.GetFloat("unlockProbty",0.2f);
         bigCoinsProbty = clickFootBallConfig.GetFloat("bigCoinsProbty",0.05f);
@@ -274,11 +272,11 @@ public class MiniGame_ClickFootBall : MonoBehaviour
             aFootBall.transform.DORotate(new Vector3(0, 0, -1080), 3, RotateMode.FastBeyond360)
                 .OnComplete(delegate
                 {
-                    // The unlock runs after the 3 second spin, so the icon must still exist then.
-                    icon.UnLockThisLevel();
+                    // The unlock (which hides the lock) runs when the lock's animation ends, so the
+                    // icon must still exist then.
                     icon.lockLogo.transform.DOShakePosition(1, 50, 10).OnComplete(delegate
                     {
-                        icon.lockLogo.transform.DOScale(0, 0.35f);
+                        icon.lockLogo.transform.DOScale(0, 0.35f).OnComplete(icon.UnLockThisLevel);
                     });
                 });
         }

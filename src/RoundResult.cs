@@ -148,9 +148,7 @@ public class RoundResult
     //巩纳盲赂枚鲁味跋
     public void CountWinCredits()
     {
-        // Writes the field, bypassing the CombWinCredits setter, so the round total is not raised
-        // here.
-        combWinCredits = aSpinResult.normalWinCredits;
+        NormalWinCredits = aSpinResult.normalWinCredits;
     }
 
     //糟鞍岿

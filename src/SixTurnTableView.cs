@@ -77,6 +77,7 @@ public class SixTurnTableView : MonoBehaviour
     {
         winAnm.SetActive(false);
         winAnm.SetActive(true);
+        Invoke("CloseView", 2f);
     }
 
     /// <summary>

@@ -1,4 +1,5 @@
 using UnityEngine;
+using UnityEngine.UI;
 /// <summary>
 /// 游戏关卡Level10,控制游戏的主流程
 /// </summary>
@@ -92,8 +93,24 @@ public class SlotLevel10 : BaseLevel
         }
     }
 
+    /// <summary>
+    /// Opening a gift ends the gift game: the gifts close and the round goes on.
+    /// </summary>
+    public void GiftOpened()
+    {
+        foreach (var btn in giftParent.GetComponentsInChildren<Button>())
+        {
+            btn.interactable = false;
+        }
+        Invoke("MiniGameEnd", 1.5f);
+    }
+
     private void MiniGameEnd()
     {
+        foreach (Transform gift in giftParent)
+        {
+            Destroy(gift.gameObject);
+        }
         StartBonusGame();
     }
 

@@ -46,6 +46,8 @@ public class SlotLevel11 : BaseLevel {
 				aRoundReuslt.nextFreeSpinTimes = freeSpinTimes;
 			}
 		}
+		winBet = 1;
+		freeSpinTimes = 0;
 		PlaySpinWinAnm();
 		Messenger.Broadcast(aSpinWinCreditsMessage);
 	}
@@ -112,30 +114,51 @@ public class SlotLevel11 : BaseLevel {
 		}
 	}
 	private void SetWild () {
+		foreach (var card in Cards.instance.allCardsInGame.GetRandomNotRepeat(3)) {
+			card.cardType = CardType.Wild;
+		}
+		Cards.ShowCardType(0);
+		base.CheckASpinResult();
 	}
 	/// <summary>
 	/// 增加免费次数
 	/// </summary>
 	private void AddFreeSpin () {
+		freeSpinTimes = 3;
+		aRoundReuslt.totalFreeSpins += freeSpinTimes;
+		base.CheckASpinResult();
 	}
 	/// <summary>
 	/// 牌型决定游戏结果
 	/// </summary>
 	private  void SetCardTyep () {
+		CardType type = CardData.GetNormalTypeRandom();
+		for (int i = 1; i <= Cards.instance.maxGroupInt; i++) {
+			Cards.instance.cards[i, 2].cardType = type;
+		}
+		Cards.ShowCardType(0);
+		base.CheckASpinResult();
 	}
 	/// <summary>
 	/// 盒子
 	/// </summary>
 	private void ChooseBoxBonus () {
+		QuickBonus_BaoXiang.Show(GameData.Instance.GetCurBet(), 3, () => base.CheckASpinResult());
 	}
 	/// <summary>
 	/// 金币
 	/// </summary>
 	private void GetBonusCredits () {
+		float credits = GameData.Instance.GetCurBet() * 5;
+		aRoundWinCredits += credits;
+		GameData.Instance.WinCoins(credits);
+		base.CheckASpinResult();
 	}
 	/// <summary>
 	/// 赢取钱
 	/// </summary>
 	private void WinBet () {
+		winBet = 2;
+		base.CheckASpinResult();
 	}
 }

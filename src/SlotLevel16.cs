@@ -52,6 +52,10 @@ public class SlotLevel16 : BaseLevel
 
     void SetBet()
     {
+        winBet = Random.Range(2, 6);
+        betWinCredits = aSpinWinCredits * winBet;
+        PlayBetWinAnm();
+        Invoke("PlayWinAnm", 1.5f);
     }
 
     void PlayWinAnm()

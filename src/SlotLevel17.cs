@@ -148,6 +148,7 @@ public class SlotLevel17 : BaseLevel
             foreach (var obj in allCardsDic)
             {
                 obj.Value.HideAnm();
+                obj.Value.isWildStay = false;
             }
         }
     }
@@ -156,6 +157,10 @@ public class SlotLevel17 : BaseLevel
     {
         SendMess(LevelSteps.SpinAnmPlayEnd);
 
+        if (isFreeSpining)
+        {
+            FreeSpinChangeToWild();
+        }
         NormalChangeToWild();
     }
 
@@ -200,9 +205,10 @@ public class SlotLevel17 : BaseLevel
     {
         foreach (var obj in allCardsDic.Values)
         {
-            if (obj.myCard.cardType == freeSpinChangeWildType )
+            if (obj.myCard.cardType == freeSpinChangeWildType || obj.isWildStay)
             {
-                obj.myCard.cardType = CardType.Wild;
+                obj.FreeSpinChangeToWild();
+                obj.isWildStay = true;
             }
         }
     }

@@ -51,6 +51,7 @@ public class SlotGroup4{
 		});
 	}
 	public void DesAnm(){
+		isSeted = false;
 		if (groupAnm != null) {
 			_2dxFX_DestroyedFX fx = groupAnm.GetComponent<_2dxFX_DestroyedFX> ();
 			fx.Destroyed = 0.0f;

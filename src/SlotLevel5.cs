@@ -124,7 +124,7 @@ public class SlotLevel5 : BaseLevel
         {
             // Reels are indexed from 1, and at most 5 reels per round can go wild. The int
             // Random.Range excludes its upper bound, so rows 1..maxRowInt can be picked.
-            if (wildProbtyEachGroup.ToProbty() && wildChangedGroup.Count < 5)
+            if (curWildProbtyEachGroup.ToProbty() && wildChangedGroup.Count < 5)
             {
                 Cards.instance.cards[i, UnityEngine.Random.Range(1, Cards.instance.maxRowInt + 1)].cardType = CardType.Wild;
                 // A reel that is already wild is not counted again, so it gives no new animation

@@ -59,6 +59,8 @@ public class SlotLevel9 : BaseLevel
         aSpinResult.CheckResult();
         aSpinResult.CountWinCredits();
         aRoundReuslt.SetRoundData(aSpinResult);
+        CheckWinBet();
+        StartCoroutine(PlayWildAnm());
         GetWinCredits();
     }
 
@@ -70,6 +72,7 @@ public class SlotLevel9 : BaseLevel
         // Win is the base plus base times curTotalWildBet: with 100 base and a total of 2, it is
         // 100 + 200 = 300.
         aSpinWinCredits += aSpinResult.normalWinCredits * curTotalWildBet;
+        aRoundWinCredits += aSpinWinCredits;
 
 
         Debug.Log("WinCredits_" + aSpinWinCredits);
@@ -95,6 +98,7 @@ public class SlotLevel9 : BaseLevel
     {
         foreach (var item in allCards9)
         {
+            item.curWildBet = 0;
             if (wildProbty.ToProbty())
             {
                 item.myCard.cardType = CardType.Wild;
@@ -107,10 +111,9 @@ public class SlotLevel9 : BaseLevel
     private void CheckWinBet()
     {
         allWildCard9.Clear();
+        curTotalWildBet = 0;
         foreach (var item in allCards9)
         {
-            // Adds to the running total without resetting it first, so repeated calls keep raising
-            // curTotalWildBet.
             curTotalWildBet += item.curWildBet;
             if (item.curWildBet > 0)
             {

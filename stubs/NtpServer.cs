@@ -28,25 +28,37 @@ public static class NtpServer
     {
         while (true)
         {
-            var client = new IPEndPoint(IPAddress.Any, 0);
-            byte[] request = server.Receive(ref client);
-            if (request.Length < 48) continue;
-            byte[] answer = new byte[48];
-            // Leap indicator 0, version 3, mode 4 (server); stratum 1.
-            answer[0] = 0x1C;
-            answer[1] = 1;
-            Array.Copy(request, 40, answer, 24, 8);
-            double seconds = (DateTime.UtcNow - new DateTime(1900, 1, 1, 0, 0, 0, DateTimeKind.Utc)).TotalSeconds;
-            uint whole = (uint)seconds;
-            uint fraction = (uint)((seconds - whole) * 4294967296.0);
-            for (int offset = 16; offset <= 40; offset += 8)
+            try
             {
-                if (offset == 24) continue;
-                WriteBigEndian(answer, offset, whole);
-                WriteBigEndian(answer, offset + 4, fraction);
+                Answer();
             }
-            server.Send(answer, answer.Length, client);
+            catch (SocketException)
+            {
+                // A client gone before the answer; a throw here would end the process.
+            }
         }
+    }
+
+    private static void Answer()
+    {
+        var client = new IPEndPoint(IPAddress.Any, 0);
+        byte[] request = server.Receive(ref client);
+        if (request.Length < 48) return;
+        byte[] answer = new byte[48];
+        // Leap indicator 0, version 3, mode 4 (server); stratum 1.
+        answer[0] = 0x1C;
+        answer[1] = 1;
+        Array.Copy(request, 40, answer, 24, 8);
+        double seconds = (DateTime.UtcNow - new DateTime(1900, 1, 1, 0, 0, 0, DateTimeKind.Utc)).TotalSeconds;
+        uint whole = (uint)seconds;
+        uint fraction = (uint)((seconds - whole) * 4294967296.0);
+        for (int offset = 16; offset <= 40; offset += 8)
+        {
+            if (offset == 24) continue;
+            WriteBigEndian(answer, offset, whole);
+            WriteBigEndian(answer, offset + 4, fraction);
+        }
+        server.Send(answer, answer.Length, client);
     }
 
     private static void WriteBigEndian(byte[] data, int offset, uint value)
