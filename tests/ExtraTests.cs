@@ -14,11 +14,6 @@ using Xunit;
 /// </summary>
 public class ExtraTests
 {
-    private static T Live<T>() where T : Component
-    {
-        return UnityHost.Objects.Where(o => o.activeInHierarchy).Select(o => o.GetComponent<T>()).FirstOrDefault(c => c != null);
-    }
-
     private static List<string> Logs()
     {
         var lines = new List<string>();
@@ -83,7 +78,7 @@ public class ExtraTests
         Assert.Equal(1f, Time.timeScale);
 
         Assert.True(Host.Click("BonusGame_JackpotTurnTable"));
-        var wheel = Live<BonusGame_JackpotTurnTable>();
+        var wheel = GameReset.Live<BonusGame_JackpotTurnTable>().FirstOrDefault();
         Assert.Equal(100f, wheel.startBet);
         Assert.Equal(3, wheel.bonusCount);
         Assert.True(panel == null);
@@ -91,7 +86,7 @@ public class ExtraTests
         panel = Panel("BonusGame_ChooseApple", "BoxBonusView");
         Host.Wait(0.1f);
         Assert.True(Host.Click("BoxBonusView"));
-        Assert.NotNull(Live<BoxBonusView>());
+        Assert.NotNull(GameReset.Live<BoxBonusView>().FirstOrDefault());
         Assert.True(panel == null);
 
         var lines = Logs();
@@ -128,13 +123,13 @@ public class ExtraTests
         Host.Wait(0.1f);
         Assert.True(Host.Click("classicalBonusGameButton"));
         Assert.Equal(1, ends);
-        Assert.Null(Live<MiniGameChooseView>());
+        Assert.Null(GameReset.Live<MiniGameChooseView>().FirstOrDefault());
 
         MiniGameChooseView.ShowView(3);
         Host.Wait(0.1f);
         Assert.True(Host.Click("quickBonusGameButton"));
-        Assert.Null(Live<MiniGameChooseView>());
-        Assert.Equal(3, Live<QuickBonus_BaoXiang>().maxBoxCount);
+        Assert.Null(GameReset.Live<MiniGameChooseView>().FirstOrDefault());
+        Assert.Equal(3, GameReset.Live<QuickBonus_BaoXiang>().FirstOrDefault().maxBoxCount);
         Assert.Equal(1, ends);
         Assert.Empty(UnityHost.Errors);
     }
@@ -187,7 +182,7 @@ public class ExtraTests
         Assert.True(Host.Click("apple1"));
         Assert.Equal(200, ended);
         Assert.Equal(coins + wheel.totalWinCoins + 200, data.totalCoins.data);
-        Assert.Null(Live<BonusGame_ChooseApple>());
+        Assert.Null(GameReset.Live<BonusGame_ChooseApple>().FirstOrDefault());
         Assert.False(MiniGameView.instance.mask.gameObject.activeSelf);
         Assert.Empty(UnityHost.Errors);
     }

@@ -1,4 +1,6 @@
 using System;
+using System.Collections.Generic;
+using System.Linq;
 using System.IO;
 using System.Reflection;
 using UnityEngine;
@@ -46,6 +48,18 @@ public static class GameReset
     public static string Screen()
     {
         return string.Join("\n", Host.Screen());
+    }
+
+    /// <summary>The components T on active objects.</summary>
+    public static List<T> Live<T>() where T : Component
+    {
+        return UnityHost.Objects.Where(o => o.activeInHierarchy).Select(o => o.GetComponent<T>()).Where(c => c != null).ToList();
+    }
+
+    /// <summary>The text of the newest active object named (or path-ending in) name.</summary>
+    public static string Text(string name)
+    {
+        return Host.Find(name).First().GetComponent<UnityEngine.UI.Text>().text;
     }
 
     /// <summary>A new active GameObject with the component, woken as Unity would.</summary>

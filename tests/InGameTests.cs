@@ -41,11 +41,6 @@ public class InGameTests
         Assert.False(BaseLevel.instance.isSpining);
     }
 
-    private static string Text(string name)
-    {
-        return Host.Find(name).First().GetComponent<Text>().text;
-    }
-
     /// <summary>Spins rounds until found holds (checked while the round runs too), at most 40.</summary>
     private static void SpinUntil(System.Func<bool> found)
     {
@@ -84,20 +79,20 @@ public class InGameTests
             float coins = Data.totalCoins.data;
             Assert.True(Host.Click("spinButton"));
             Assert.Equal(coins - bet, Data.totalCoins.data);
-            Assert.Equal((coins - bet).ToString("n0"), Text("totalCoins"));
+            Assert.Equal((coins - bet).ToString("n0"), GameReset.Text("totalCoins"));
             WaitRoundEnd();
             var level = BaseLevel.instance;
             Assert.Equal(level.aSpinResult.normalWinCredits, level.aRoundWinCredits);
             Assert.Equal(coins - bet + level.aRoundWinCredits, Data.totalCoins.data);
-            Assert.Equal(level.aSpinWinCredits.ToString("n0"), Text("totalWinCreditsText"));
-            Assert.Equal(Data.totalCoins.data.ToString("n0"), Text("totalCoins"));
+            Assert.Equal(level.aSpinWinCredits.ToString("n0"), GameReset.Text("totalWinCreditsText"));
+            Assert.Equal(Data.totalCoins.data.ToString("n0"), GameReset.Text("totalCoins"));
             Assert.Equal(4 * round, steps.Count);
         }
         Assert.Equal(new[] { LevelSteps.StartBonusGame, LevelSteps.StartJackpotGame, LevelSteps.StartFreeSpin, LevelSteps.ARoundEnd }, steps.Take(4));
         Assert.Equal(piggy + 3 * bet, PiggyBankData.Instance.savedCredits.data);
         Assert.Equal(3 * bet, Data.curExp.data);
         Host.Wait(1);
-        Assert.Equal("10", Text("expText"));
+        Assert.Equal("10", GameReset.Text("expText"));
         Assert.Equal(0.1f, Host.Find("expBar").First().GetComponent<Image>().fillAmount, 3);
         Assert.NotEqual(wild, CardData.instance.cardProbs[CardType.Wild].cardNumInPool);
 
@@ -146,7 +141,7 @@ public class InGameTests
         Assert.False(Host.Click("subBetButton"));
         Assert.True(Host.Click("addBetButton"));
         Assert.Equal(2, Data.curBetId.data);
-        Assert.Equal("200", Text("betText"));
+        Assert.Equal("200", GameReset.Text("betText"));
         Assert.True(Host.Click("maxBetButton"));
         Assert.Equal(3, Data.GetCurMaxBetId());
         Assert.Equal(3, Data.curBetId.data);
@@ -160,7 +155,7 @@ public class InGameTests
         Assert.True(Host.Click("subBetButton"));
         Assert.True(Host.Click("subBetButton"));
         Assert.Equal(1, Data.curBetId.data);
-        Assert.Equal("100", Text("betText"));
+        Assert.Equal("100", GameReset.Text("betText"));
         Assert.False(Host.Click("subBetButton"));
         Assert.Empty(UnityHost.Errors);
     }
@@ -173,13 +168,13 @@ public class InGameTests
         Data.curExp.data = Data.GetCurLevelUpNeedExp() - 100;
         Assert.True(Host.Click("Level1"));
         Host.Wait(3);
-        Assert.Equal("4", Text("levelText"));
+        Assert.Equal("4", GameReset.Text("levelText"));
         Assert.True(Host.Click("maxBetButton"));
         Assert.Equal(3, Data.curBetId.data);
         Assert.True(Host.Click("spinButton"));
         WaitRoundEnd();
         Assert.Equal(5, Data.curLevel.data);
-        Assert.Equal("5", Text("levelText"));
+        Assert.Equal("5", GameReset.Text("levelText"));
         Assert.Equal(200, Data.curExp.data);
         Assert.True(Host.Click("addBetButton"));
         Assert.Equal(4, Data.curBetId.data);
@@ -201,14 +196,14 @@ public class InGameTests
         BaseLevel.instance.AddStepListen(LevelSteps.SpinAnmPlayEnd, () =>
         {
             left.Add(BaseLevel.instance.aRoundReuslt.nextFreeSpinTimes);
-            if (FreeSpinAnmView.instance != null) shown.Add(Text("remainTimesText"));
+            if (FreeSpinAnmView.instance != null) shown.Add(GameReset.Text("remainTimesText"));
         });
         float coins = Data.totalCoins.data;
         SpinUntil(() => Host.Find("FreeSpinComboAnmView").Any());
         Assert.Equal(LevelSteps.FreeSpinComb, BaseLevel.instance.curStep);
         Assert.Equal(5, BaseLevel.instance.aRoundReuslt.totalFreeSpins);
-        Assert.Equal("2", Text("totalTimesText"));
-        Assert.Equal("3", Text("getFreeSpinTimesText"));
+        Assert.Equal("2", GameReset.Text("totalTimesText"));
+        Assert.Equal("3", GameReset.Text("getFreeSpinTimesText"));
 
         CardData.instance.cardProbs[CardType.FreeSpin].freeSpinProbty = 0;
         Assert.True(Host.Click("okButton"));
@@ -283,8 +278,8 @@ public class InGameTests
         float jackpot = JackpotData.Instance.GetJackpot(count);
         Assert.True(count >= 3 && jackpot > 0);
         Assert.True(JackpotData.Instance.GetJackpot(3) > pool);
-        Assert.Equal(JackpotData.Instance.GetJackpot(3).ToString("n0"), Text("Jackpot3"));
-        Assert.Equal(jackpot.ToString("n0"), Text("winCreditsText"));
+        Assert.Equal(JackpotData.Instance.GetJackpot(3).ToString("n0"), GameReset.Text("Jackpot3"));
+        Assert.Equal(jackpot.ToString("n0"), GameReset.Text("winCreditsText"));
         Assert.True(BaseLevel.instance.isSpining);
         Assert.True(Host.Click("BigWinAnm/okButton"));
         WaitRoundEnd();
@@ -318,19 +313,19 @@ public class InGameTests
         Assert.True(win > 0);
         Assert.True(Host.Click("MegaBetButton"));
         var cards = LuckyCards.instance;
-        Assert.Equal(win.ToString("n0"), Text("winCredtisText"));
+        Assert.Equal(win.ToString("n0"), GameReset.Text("winCredtisText"));
         string[] suits = { "heartButton", "spadeButton", "diamondButton", "clubButton" };
         Guess(NextCard(5) % 2 == 1 ? "redButton" : "blackButton");
         Assert.Equal(2 * win, cards.TotalWinCredits);
         Guess(suits[NextCard(6) - 1]);
         Assert.Equal(8 * win, cards.TotalWinCredits);
-        Assert.Equal((8 * win).ToString("n0"), Text("winCredtisText"));
+        Assert.Equal((8 * win).ToString("n0"), GameReset.Text("winCredtisText"));
         float coins = Data.totalCoins.data;
         Assert.True(Host.Click("takeWinButton"));
         Host.Wait(1);
         Assert.True(cards == null);
         Assert.Equal(coins + 8 * win, Data.totalCoins.data);
-        Assert.Equal((8 * win).ToString("n0"), Text("totalWinCreditsText"));
+        Assert.Equal((8 * win).ToString("n0"), GameReset.Text("totalWinCreditsText"));
 
         SpinUntil(() => Host.Find("MegaBetButton").Any());
         Assert.True(Host.Click("MegaBetButton"));

@@ -18,16 +18,6 @@ public class StoreTests
         UnityHost.log = log.Add;
     }
 
-    /// <summary>The live views of type T.</summary>
-    private static List<T> Views<T>() where T : Component
-    {
-        return UnityHost.Objects.Where(o => o.activeInHierarchy).Select(o => o.GetComponent<T>()).Where(c => c != null).ToList();
-    }
-
-    private static string Text(string name)
-    {
-        return Host.Find(name).First().GetComponent<Text>().text;
-    }
 
     [Fact]
     public void TheShopShowsItsProductsAndOnlyAPaidBuyCreditsVipCoinsDiamondsAndABox()
@@ -35,11 +25,11 @@ public class StoreTests
         var data = GameData.Instance;
         Assert.True(Host.Click("ShopButton"));
         Host.Wait(0.1f);
-        Assert.Equal(6, Views<AShopItemView>().Count);
-        Assert.Equal("$1.99", Text("dollor1p99/priceText"));
-        Assert.Equal("100,000", Text("dollor1p99/creditsText"));
-        Assert.Equal("0", Text("dollor1p99/diamondText"));
-        Assert.Equal("+200 VIP POINTS", Text("dollor1p99/vipPointsText"));
+        Assert.Equal(6, GameReset.Live<AShopItemView>().Count);
+        Assert.Equal("$1.99", GameReset.Text("dollor1p99/priceText"));
+        Assert.Equal("100,000", GameReset.Text("dollor1p99/creditsText"));
+        Assert.Equal("0", GameReset.Text("dollor1p99/diamondText"));
+        Assert.Equal("+200 VIP POINTS", GameReset.Text("dollor1p99/vipPointsText"));
 
         Assert.True(Host.Click("dollor1p99/button"));
         Assert.Contains("Purchase dollor1p99: no billing service, not paid", log);
@@ -57,7 +47,7 @@ public class StoreTests
         Assert.Equal("+ 100,000 COINS", GetCreditsView.instance.creditsText.text);
         Assert.Equal(2, LegendsData.Instance.legendBoxes[2].data);
         Assert.Equal(1, ShopData.Instance.totalBuyTimes.data);
-        Assert.Empty(Views<OnSaleView>());
+        Assert.Empty(GameReset.Live<OnSaleView>());
         Assert.Empty(UnityHost.Errors);
     }
 
@@ -66,25 +56,25 @@ public class StoreTests
     {
         Assert.True(Host.Click("ShopButton"));
         Assert.True(Host.Click("Shop/closeButton"));
-        var offer = Views<OnSaleView>().Single();
+        var offer = GameReset.Live<OnSaleView>().Single();
         Assert.Equal("$0.99", offer.priceText.text);
         Assert.True(offer.fristGo.activeSelf);
 
         Assert.True(Host.Click("buyButton"));
         Assert.Equal(20000f, GameData.Instance.totalCoins.data);
-        Assert.Single(Views<OnSaleView>());
+        Assert.Single(GameReset.Live<OnSaleView>());
 
         UnityIAPManager.paysForTests = true;
         Assert.True(Host.Click("buyButton"));
         Host.Wait(0.1f);
-        Assert.Empty(Views<OnSaleView>());
+        Assert.Empty(GameReset.Live<OnSaleView>());
         Assert.Equal(20000f + 1000000, GameData.Instance.totalCoins.data);
         Assert.True(ShopData.Instance.hasGetFrist.data);
 
         Assert.True(Host.Click("okButton"));
         Assert.True(Host.Click("ShopButton"));
         Assert.True(Host.Click("Shop/closeButton"));
-        offer = Views<OnSaleView>().Single();
+        offer = GameReset.Live<OnSaleView>().Single();
         Assert.Contains(offer.priceText.text, new[] { "$1.99", "$4.99", "$9.99", "$19.99" });
         Assert.False(offer.fristGo.activeSelf);
         Assert.Empty(UnityHost.Errors);
@@ -107,11 +97,11 @@ public class StoreTests
         }
         Assert.True(Host.Click("lobbyButton"));
         Host.Wait(3);
-        Assert.True(Views<PiggyBankButton>().Single().piggyBankDot.activeSelf);
+        Assert.True(GameReset.Live<PiggyBankButton>().Single().piggyBankDot.activeSelf);
 
         Assert.True(Host.Click("PiggyBankButton"));
         Host.Wait(0.1f);
-        Assert.Equal(max.ToString("n0"), Text("savedCreditsText"));
+        Assert.Equal(max.ToString("n0"), GameReset.Text("savedCreditsText"));
         float coins = GameData.Instance.totalCoins.data;
         Assert.True(Host.Click("PiggyBankView/buyButton"));
         Assert.Equal(max, bank.savedCredits.data);
@@ -121,8 +111,8 @@ public class StoreTests
         Assert.True(Host.Click("PiggyBankView/buyButton"));
         Assert.Equal(0f, bank.savedCredits.data);
         Assert.Equal(coins + max, GameData.Instance.totalCoins.data);
-        Assert.Empty(Views<PiggyBankView>());
-        Assert.False(Views<PiggyBankButton>().Single().piggyBankDot.activeSelf);
+        Assert.Empty(GameReset.Live<PiggyBankView>());
+        Assert.False(GameReset.Live<PiggyBankButton>().Single().piggyBankDot.activeSelf);
         Assert.Empty(UnityHost.Errors);
     }
 
@@ -157,7 +147,7 @@ public class StoreTests
         Assert.False(Host.Click("submitButton"));
         Assert.True(Host.Click("star3"));
         Assert.True(Host.Click("submitButton"));
-        Assert.Empty(Views<RateUsView>());
+        Assert.Empty(GameReset.Live<RateUsView>());
         Assert.DoesNotContain(url, log);
 
         Assert.True(Host.Click("RateUsButton"));
@@ -169,7 +159,7 @@ public class StoreTests
         {
             Assert.True(Host.Click("RateUsButton"));
             Assert.True(Host.Click(close));
-            Assert.Empty(Views<RateUsView>());
+            Assert.Empty(GameReset.Live<RateUsView>());
         }
         Assert.Equal(20000f, GameData.Instance.totalCoins.data);
 
@@ -177,7 +167,7 @@ public class StoreTests
         Assert.True(Host.Click("rateInGooglePlayButton"));
         Assert.Equal(40000f, GameData.Instance.totalCoins.data);
         Assert.True(Host.Click("RateUsButton"));
-        Assert.Empty(Views<RateUsView>());
+        Assert.Empty(GameReset.Live<RateUsView>());
         Assert.Equal(3, log.Count(l => l == url));
         Assert.Equal(40000f, GameData.Instance.totalCoins.data);
         Assert.Empty(UnityHost.Errors);
@@ -191,9 +181,9 @@ public class StoreTests
         Assert.Contains("Leaderboard: 1. you 20000", log);
 
         Assert.True(Host.Click("ComingSoonButton"));
-        Assert.Single(Views<ComingSoonView>());
+        Assert.Single(GameReset.Live<ComingSoonView>());
         Assert.True(Host.Click("ComingSoon/closeButton"));
-        Assert.Empty(Views<ComingSoonView>());
+        Assert.Empty(GameReset.Live<ComingSoonView>());
         Assert.Empty(UnityHost.Errors);
     }
 
@@ -202,7 +192,7 @@ public class StoreTests
     {
         Assert.True(Host.Click("MainMenuButton"));
         Assert.True(Host.Click("MainMenuButton"));
-        Assert.Single(Views<MainMenuView>());
+        Assert.Single(GameReset.Live<MainMenuView>());
         Assert.True(Host.Click("soundToggle"));
         Assert.True(Host.Click("musicToggle"));
         Assert.True(Sound.instances.IsSoundOff && Sound.instances.IsMusicOff);
@@ -213,11 +203,11 @@ public class StoreTests
         Host.Boot(false);
         Assert.True(Sound.instances.IsSoundOff && Sound.instances.IsMusicOff);
         Assert.True(Host.Click("MainMenuButton"));
-        var menu = Views<MainMenuView>().Single();
+        var menu = GameReset.Live<MainMenuView>().Single();
         Assert.False(menu.soundToggle.isOn || menu.musicToggle.isOn);
 
         Assert.True(Host.Click("buyCredits"));
-        Assert.Empty(Views<MainMenuView>());
+        Assert.Empty(GameReset.Live<MainMenuView>());
         Assert.True(ShopView.instance != null);
         Assert.Empty(UnityHost.Errors);
     }

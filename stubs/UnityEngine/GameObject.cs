@@ -76,7 +76,7 @@ namespace UnityEngine
         {
             if (type == typeof(RectTransform) || type == typeof(Transform))
             {
-                if (!(type == typeof(RectTransform) && !(trans is RectTransform))) return trans;
+                if (type == typeof(Transform) || trans is RectTransform) return trans;
                 var rect = new RectTransform();
                 rect.CopyFrom(trans);
                 SetTransform(rect);
