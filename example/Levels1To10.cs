@@ -19,6 +19,9 @@ public static class Levels1To10
             case 6:
                 Level6();
                 break;
+            case 7:
+                ((SlotLevel7)level).eachCardWildProbty = 0.3f;
+                break;
             case 10:
                 Level10((SlotLevel10)level);
                 break;

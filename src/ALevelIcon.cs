@@ -51,12 +51,10 @@ public class ALevelIcon : MonoBehaviour
     }
 
     /// <summary>
-    /// Saves the level as unlocked and hides the lock (the lobby ball calls it when its lock
-    /// animation ends).
+    /// Saves the level as unlocked; the lock's own animation hides it.
     /// </summary>
     public void UnLockThisLevel()
     {
         isUnlocked.data = true;
-        lockLogo.SetActive(false);
     }
 }

@@ -272,11 +272,11 @@ public class MiniGame_ClickFootBall : MonoBehaviour
             aFootBall.transform.DORotate(new Vector3(0, 0, -1080), 3, RotateMode.FastBeyond360)
                 .OnComplete(delegate
                 {
-                    // The unlock (which hides the lock) runs when the lock's animation ends, so the
-                    // icon must still exist then.
+                    // The unlock runs after the 3 second spin, so the icon must still exist then.
+                    icon.UnLockThisLevel();
                     icon.lockLogo.transform.DOShakePosition(1, 50, 10).OnComplete(delegate
                     {
-                        icon.lockLogo.transform.DOScale(0, 0.35f).OnComplete(icon.UnLockThisLevel);
+                        icon.lockLogo.transform.DOScale(0, 0.35f);
                     });
                 });
         }

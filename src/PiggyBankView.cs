@@ -6,7 +6,6 @@ using UnityEngine.UI;
 /// </summary>
 public class PiggyBankView : MonoBehaviour
 {
-    public static PiggyBankView instance;
     public const string viewPath = "Modules/PiggyBankView/PiggyBankView";
     public const string productId = "piggybank1p99";
 
@@ -24,7 +23,7 @@ public class PiggyBankView : MonoBehaviour
     public static void ShowView()
     {
         Sound.instances.PlayEffect("button");
-        instance = TopUI.instance.LoadUI<PiggyBankView>(viewPath, 0.6f);
+        TopUI.instance.LoadUI<PiggyBankView>(viewPath, 0.6f);
     }
 
     void Buy()

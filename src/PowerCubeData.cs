@@ -134,6 +134,15 @@ public class PowerCubeData
     public List<APowerCubeTicket> BuyTickets(int num)
     {
         var tickets = new List<APowerCubeTicket>();
+        for (int i = 0; i < num; i++)
+        {
+            APowerCubeTicket ticket = GetATicket();
+            BuyATicket(ticket);
+            if (playerTickets.Contains(ticket))
+            {
+                tickets.Add(ticket);
+            }
+        }
         return tickets;
     }
 

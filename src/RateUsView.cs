@@ -170,6 +170,8 @@ public class RateUsView : MonoBehaviour
 
         if (IsLocalReward == 0)
         {
+            GameData.Instance.GetCoins(localReward);
+            AnmCoin.ShowAnm(localReward, LobbyView.instance.rateUsButton, LobbyView.instance.totalCoinsTextTrans, false);
             IsLocalReward = 1;
             CloseView();
         }

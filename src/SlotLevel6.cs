@@ -84,6 +84,10 @@ public class SlotLevel6 : BaseLevel
     public override void FreeSpinEnd()
     {
         CardData.instance.cardProbs[CardType.FreeSpin].curSpinProbty = CardData.instance.cardProbs[CardType.FreeSpin].normalSpinProbty;
+        if (FreeSpinAnmView.instance != null)
+        {
+            FreeSpinAnmView.instance.EndFreeSpin();
+        }
         Sound.instances.PlayBg(bgm);
         SendMess(LevelSteps.FreeSpinEnd);
         wildBets = defwildBets;

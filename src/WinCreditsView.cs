@@ -2,7 +2,7 @@ using UnityEngine;
 using UnityEngine.UI;
 
 /// <summary>
-/// Shows a spin's win on the PlaySpinWinAnm step, then lets the level go on with
+/// Shows the round's win on the PlaySpinWinAnm step, then lets the level go on with
 /// SpinWinAnmPlayEnd.
 /// </summary>
 public class WinCreditsView : MonoBehaviour
@@ -40,7 +40,7 @@ public class WinCreditsView : MonoBehaviour
 
     void ShowSpinWin()
     {
-        float win = BaseLevel.instance.aSpinWinCredits;
+        float win = BaseLevel.instance.aRoundWinCredits;
         totalWinCreditsText.text = win.ToString("n0");
         Invoke("SpinWinShown", win > 0 ? winShowSeconds : noWinShowSeconds);
     }

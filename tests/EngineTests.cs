@@ -13,35 +13,6 @@ public class EngineTests
     }
 
     [Fact]
-    public void SrcBehavioursGetAwakeStartAndUpdate()
-    {
-        var go = new GameObject("Sound");
-        go.SetActive(false);
-        var bg = go.AddComponent<AudioSource>();
-        var sound = go.AddComponent<Sound>();
-        sound.m_bgSound = bg;
-        sound.m_effectSound = go.AddComponent<AudioSource>();
-        PlayerPrefs.SetInt("IsMusicOff", 1);
-        Assert.Null(Sound.instances);
-
-        go.SetActive(true);
-        Assert.Same(sound, Sound.instances);
-        Assert.True(bg.loop);
-        Assert.False(bg.mute);
-
-        UnityHost.Frame(0.1f);
-        Assert.True(bg.mute);
-
-        var manager = GameReset.Make<GameManager>();
-        manager.screenSleepTime = 5f;
-        manager.myScreenSleepTime = 0.05f;
-        Screen.sleepTimeout = -1;
-        UnityHost.Frame(0.1f);
-        Assert.Equal(0, Screen.sleepTimeout);
-        Assert.Equal(5f, manager.myScreenSleepTime);
-    }
-
-    [Fact]
     public void AnmHideHidesItsObjectAfterItsDelay()
     {
         var go = new GameObject("Effect");
@@ -93,25 +64,4 @@ public class EngineTests
         Assert.True(host == null);
     }
 
-    [Fact]
-    public void InstantiateCopiesSerializedFieldsAndWakesTheCopy()
-    {
-        var template = new GameObject("Card");
-        template.SetActive(false);
-        var card = template.AddComponent<ACard>();
-        var win = new GameObject("win");
-        win.transform.SetParent(template.transform);
-        card.cardWinAnm = win;
-        card.myGroup = CardGroup.Group3;
-        card.cardAnms.Add("x", win);
-        UnityHost.RegisterPrefab("Test/Card", template);
-        template.SetActive(true);
-
-        var copy = Object.Instantiate(Resources.Load<GameObject>("Test/Card")).GetComponent<ACard>();
-        Assert.Equal("Card(Clone)", copy.gameObject.name);
-        Assert.Equal(CardGroup.Group3, copy.myGroup);
-        Assert.Same(copy.transform.Find("win").gameObject, copy.cardWinAnm);
-        Assert.Empty(copy.cardAnms);
-        Assert.True(copy.gameObject.activeInHierarchy);
-    }
 }

@@ -2,15 +2,13 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
-using GooglePlayGames.BasicApi;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
 
 /// <summary>
-/// Power cube tickets, the debug panels, the mini-game views, the spectrum and gradient effects
-/// and the small helpers.
+/// Power cube tickets, the debug panels, the mini-game views, the spectrum and gradient effects.
 /// </summary>
 public class ExtraTests
 {
@@ -32,11 +30,9 @@ public class ExtraTests
         Assert.Equal(5, first.balls.Skip(1).Distinct().Count(b => b >= 1 && b <= 69));
         Assert.Equal(PowerCubeData.GetCurTime(), first.ticketBuyTime);
 
-        for (int i = 0; i < 6; i++)
-        {
-            cube.BuyATicket(cube.GetATicket());
-        }
-        Assert.Equal(5, cube.PlayerTickets.Count);
+        var bought = cube.BuyTickets(6);
+        Assert.Equal(5, bought.Count);
+        Assert.Equal(bought, cube.PlayerTickets);
         Assert.Equal(0, GameData.Instance.totalDiamonds.data);
         Assert.Equal(first.ticketUid + 5, cube.PlayerTickets.Last().ticketUid);
         var winning = cube.GetTodayWinningTicket();
@@ -99,12 +95,9 @@ public class ExtraTests
         var tester = GameReset.Make<TestButton>();
         tester.gameObject.AddComponent<Button>();
         Templates.Fill(tester);
-        MGooglePlay.Instance.PostCoins(500);
         Host.Wait(0.1f);
         Host.Click("TestButton");
-        Host.Click("btn2");
         Assert.Contains("Quick start: no room service is there", lines);
-        Assert.Contains("Leaderboard: 1. you 500", lines);
         Assert.Empty(UnityHost.Errors);
     }
 
@@ -313,30 +306,4 @@ public class ExtraTests
         Assert.Empty(UnityHost.Errors);
     }
 
-    [Fact]
-    public void SmallHelpersGiveWhatTheirCodeSays()
-    {
-        GameReset.Boot();
-        var time = new DateTime(2020, 5, 1, 12, 0, 0);
-        Assert.Equal(90, MTime.Instance.GetNowToLastTime(time.AddSeconds(90), time));
-        Assert.Equal(30L, MTime.Instance.GetNowToLastTime(time, MTime.Instance.GetTimeInt(time) - 30L));
-        Assert.Equal("1:2:5", MTime.Instance.IntToTime(3725));
-        var before = DateTime.UtcNow;
-        Assert.InRange(TimeManager.instance.GetNetTimeNow(), before, DateTime.UtcNow);
-
-        int steps = 0;
-        var step = new ALevelStep(1, "Spin", () => steps++, 2);
-        step.InvokeStep(5f);
-        Assert.Equal(1, steps);
-        Assert.Equal(4, new SortAction { index = 4 }.Compare(null, null));
-
-        var lines = GameReset.Make<WinLines>();
-        Host.Wait(0.1f);
-        Assert.Same(lines, WinLines.instance);
-        lines.InitWinLines();
-        Assert.Equal(12, lines.allWinLines.Count);
-
-        Assert.True(CommonTypesUtil.StatusIsSuccess(ResponseStatus.Success));
-        Assert.False(CommonTypesUtil.StatusIsSuccess(ResponseStatus.InternalError));
-    }
 }

@@ -78,13 +78,15 @@ public class InGameTests
         {
             float coins = Data.totalCoins.data;
             Assert.True(Host.Click("spinButton"));
+            Assert.True(BaseLevel.instance.isSpining);
             Assert.Equal(coins - bet, Data.totalCoins.data);
             Assert.Equal((coins - bet).ToString("n0"), GameReset.Text("totalCoins"));
             WaitRoundEnd();
             var level = BaseLevel.instance;
             Assert.Equal(level.aSpinResult.normalWinCredits, level.aRoundWinCredits);
             Assert.Equal(coins - bet + level.aRoundWinCredits, Data.totalCoins.data);
-            Assert.Equal(level.aSpinWinCredits.ToString("n0"), GameReset.Text("totalWinCreditsText"));
+            Assert.Equal(level.aRoundWinCredits.ToString("n0"), GameReset.Text("totalWinCreditsText"));
+            Assert.Contains("reels:", GameReset.Screen());
             Assert.Equal(Data.totalCoins.data.ToString("n0"), GameReset.Text("totalCoins"));
             Assert.Equal(4 * round, steps.Count);
         }
@@ -145,6 +147,7 @@ public class InGameTests
         Assert.True(Host.Click("maxBetButton"));
         Assert.Equal(3, Data.GetCurMaxBetId());
         Assert.Equal(3, Data.curBetId.data);
+        Assert.Equal(Data.GetCurMaxBet(), Data.GetCurBet());
         Assert.Contains("bet: 300", GameReset.Screen());
         Assert.False(Host.Click("addBetButton"));
 
@@ -164,6 +167,8 @@ public class InGameTests
     public void ALevelUpChangesTheLevelTextAndRaisesTheMaxBet()
     {
         GameReset.Boot();
+        int levelUps = 0;
+        Messenger.AddListener(GameData.levelUpMessage, () => levelUps++);
         Data.curLevel.data = 4;
         Data.curExp.data = Data.GetCurLevelUpNeedExp() - 100;
         Assert.True(Host.Click("Level1"));
@@ -174,6 +179,7 @@ public class InGameTests
         Assert.True(Host.Click("spinButton"));
         WaitRoundEnd();
         Assert.Equal(5, Data.curLevel.data);
+        Assert.Equal(1, levelUps);
         Assert.Equal("5", GameReset.Text("levelText"));
         Assert.Equal(200, Data.curExp.data);
         Assert.True(Host.Click("addBetButton"));
@@ -357,10 +363,12 @@ public class InGameTests
     }
 
     [Fact]
-    public void MainMenuMutesAndSavesOpensTheShopAndTheLobbyButtonLeaves()
+    public void MainMenuOpensOnceMutesForTheNextRunOpensTheShopAndTheLobbyButtonLeaves()
     {
         OpenLevel1();
         Assert.True(Host.Click("MainMenuButton"));
+        Assert.True(Host.Click("MainMenuButton"));
+        Assert.Single(GameReset.Live<MainMenuView>());
         Assert.Contains("soundToggle=on", GameReset.Screen());
         Assert.True(Host.Click("soundToggle"));
         Assert.True(Host.Click("musicToggle"));
@@ -375,6 +383,15 @@ public class InGameTests
         Host.Wait(3);
         Assert.NotNull(LobbyView.instance);
         Assert.True(BaseLevel.instance == null);
+
+        // The next run: a fresh engine on the same saved prefs.
+        UnityHost.Reset();
+        Messenger.Cleanup();
+        Host.Boot(false);
+        Assert.True(Sound.instances.IsSoundOff && Sound.instances.IsMusicOff);
+        Assert.True(Host.Click("MainMenuButton"));
+        var menu = GameReset.Live<MainMenuView>().Single();
+        Assert.False(menu.soundToggle.isOn || menu.musicToggle.isOn);
         Assert.Empty(UnityHost.Errors);
     }
 }

@@ -172,6 +172,7 @@ public class Levels11To20Tests
         Assert.InRange(level.winBet, 2, 5);
         Assert.True(level.aSpinResult.normalWinCredits > 0);
         Assert.Equal(level.aSpinResult.normalWinCredits * level.winBet, level.aRoundWinCredits, 2);
+        Assert.Equal(level.aRoundWinCredits.ToString("n0"), WinCreditsView.instance.totalWinCreditsText.text);
         AssertPaid(coins, level);
         SpinsAgain(level);
     }

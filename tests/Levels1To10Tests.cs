@@ -227,6 +227,7 @@ public class Levels1To10Tests
         Assert.All(pays.Except(boosted), p => Assert.Equal(p.line, p.paid));
         Assert.Same(level.defwildBets, level.wildBets);
         Assert.Empty(Host.Find("FreeSpinChooseForm"));
+        Assert.Empty(GameReset.Live<FreeSpinAnmView>());
         SpinsAgain();
     }
 
@@ -244,7 +245,7 @@ public class Levels1To10Tests
     [Fact]
     public void Level7CardsMayTurnWildAfterTheReelsStopAndItsChanceStaysWithinItsBounds()
     {
-        var level = Open<SlotLevel7>(7, (l, d) => { l.toBeWildProbty = 10; l.eachCardWildProbty = 0.3f; });
+        var level = Open<SlotLevel7>(7, (l, d) => { l.toBeWildProbty = 10; });
         List<CardType> stopped = null, checkedBoard = null;
         On(LevelSteps.StartPlaySpinAnm, () => stopped = Board());
         On(LevelSteps.CheckSpinResult, () => checkedBoard = Board());

@@ -201,7 +201,7 @@ public class LobbyRewardTests
         foreach (var icon in ball.levelIcons) icon.isInGame = icon.levelIndex == 20;
         var level20 = ball.levelIcons.Single(i => i.levelIndex == 20);
         TapTheBall(ball);
-        Assert.False(level20.lockLogo.activeSelf);
+        Assert.Equal(0f, level20.lockLogo.transform.localScale.x);
         Assert.True(Host.Click("Level20"));
         Host.Wait(3);
         Assert.IsType<SlotLevel20>(BaseLevel.instance);
@@ -226,7 +226,6 @@ public class LobbyRewardTests
         var icon = Host.Find("Level20").Single().GetComponent<ALevelIcon>();
         Assert.True(icon.lockLogo.activeSelf);
         icon.UnLockThisLevel();
-        Assert.False(icon.lockLogo.activeSelf);
         SceneManager.LoadScene(3);
         Host.Wait(1);
         Assert.False(Host.Find("Level20").Single().GetComponent<ALevelIcon>().lockLogo.activeSelf);

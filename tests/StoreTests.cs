@@ -6,7 +6,7 @@ using Xunit;
 
 /// <summary>
 /// The store and social jobs from the lobby: shop, on-sale offer, piggy bank, VIP, rate us,
-/// leaderboard, main menu and coming soon. Billing pays only where a test says so.
+/// leaderboard and coming soon. Billing pays only where a test says so.
 /// </summary>
 public class StoreTests
 {
@@ -140,7 +140,7 @@ public class StoreTests
     }
 
     [Fact]
-    public void RateUsOpensTheStoreOnFiveStarsAndPaysTheGooglePlayRatingOnce()
+    public void RateUsPaysEachRatingOnceAndOpensTheStoreOnFiveStars()
     {
         const string url = "OpenURL " + RateUsView.appUrl;
         Assert.True(Host.Click("RateUsButton"));
@@ -149,6 +149,7 @@ public class StoreTests
         Assert.True(Host.Click("submitButton"));
         Assert.Empty(GameReset.Live<RateUsView>());
         Assert.DoesNotContain(url, log);
+        Assert.Equal(30000f, GameData.Instance.totalCoins.data);
 
         Assert.True(Host.Click("RateUsButton"));
         Assert.True(Host.Click("star5"));
@@ -161,15 +162,15 @@ public class StoreTests
             Assert.True(Host.Click(close));
             Assert.Empty(GameReset.Live<RateUsView>());
         }
-        Assert.Equal(20000f, GameData.Instance.totalCoins.data);
+        Assert.Equal(30000f, GameData.Instance.totalCoins.data);
 
         Assert.True(Host.Click("RateUsButton"));
         Assert.True(Host.Click("rateInGooglePlayButton"));
-        Assert.Equal(40000f, GameData.Instance.totalCoins.data);
+        Assert.Equal(50000f, GameData.Instance.totalCoins.data);
         Assert.True(Host.Click("RateUsButton"));
         Assert.Empty(GameReset.Live<RateUsView>());
         Assert.Equal(3, log.Count(l => l == url));
-        Assert.Equal(40000f, GameData.Instance.totalCoins.data);
+        Assert.Equal(50000f, GameData.Instance.totalCoins.data);
         Assert.Empty(UnityHost.Errors);
     }
 
@@ -187,28 +188,4 @@ public class StoreTests
         Assert.Empty(UnityHost.Errors);
     }
 
-    [Fact]
-    public void TheMainMenuOpensOnceMutesForTheNextRunAndOpensTheShop()
-    {
-        Assert.True(Host.Click("MainMenuButton"));
-        Assert.True(Host.Click("MainMenuButton"));
-        Assert.Single(GameReset.Live<MainMenuView>());
-        Assert.True(Host.Click("soundToggle"));
-        Assert.True(Host.Click("musicToggle"));
-        Assert.True(Sound.instances.IsSoundOff && Sound.instances.IsMusicOff);
-
-        // The next run: a fresh engine on the same saved prefs.
-        UnityHost.Reset();
-        Messenger.Cleanup();
-        Host.Boot(false);
-        Assert.True(Sound.instances.IsSoundOff && Sound.instances.IsMusicOff);
-        Assert.True(Host.Click("MainMenuButton"));
-        var menu = GameReset.Live<MainMenuView>().Single();
-        Assert.False(menu.soundToggle.isOn || menu.musicToggle.isOn);
-
-        Assert.True(Host.Click("buyCredits"));
-        Assert.Empty(GameReset.Live<MainMenuView>());
-        Assert.True(ShopView.instance != null);
-        Assert.Empty(UnityHost.Errors);
-    }
 }

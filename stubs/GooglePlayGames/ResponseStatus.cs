@@ -3,7 +3,5 @@ namespace GooglePlayGames.BasicApi
 {
     public enum ResponseStatus
     {
-        Success = 1,
-        InternalError = -2
     }
 }

@@ -35,11 +35,6 @@ namespace UnityEngine
 
     public enum FFTWindow
     {
-        Rectangular,
-        Triangle,
-        Hamming,
-        Hanning,
-        Blackman,
         BlackmanHarris
     }
 }

@@ -8,15 +8,7 @@ namespace UnityEngine
         public GameObject gameObject { get { return go; } }
         public Transform transform { get { return go == null ? null : go.transform; } }
 
-        public string tag
-        {
-            get { return go.tag; }
-            set { go.tag = value; }
-        }
-
         public T GetComponent<T>() { return go.GetComponent<T>(); }
-        public Component GetComponent(System.Type type) { return go.GetComponent(type); }
-        public T[] GetComponents<T>() { return go.GetComponents<T>(); }
         public T GetComponentInChildren<T>(bool includeInactive = false) { return go.GetComponentInChildren<T>(includeInactive); }
         public T[] GetComponentsInChildren<T>(bool includeInactive = false) { return go.GetComponentsInChildren<T>(includeInactive); }
     }

@@ -18,11 +18,6 @@ namespace UnityEngine
 
         public GameObject(string name) : this(name, true) { }
 
-        public GameObject(string name, params Type[] types) : this(name, true)
-        {
-            foreach (var type in types) AddComponent(type);
-        }
-
         internal GameObject(string name, bool register)
         {
             this.name = name;

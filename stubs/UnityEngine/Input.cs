@@ -17,10 +17,6 @@ namespace UnityEngine
 
     public enum TouchPhase
     {
-        Began,
-        Moved,
-        Stationary,
-        Ended,
-        Canceled
+        Began
     }
 }

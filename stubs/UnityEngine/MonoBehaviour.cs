@@ -19,39 +19,14 @@ namespace UnityEngine
             UnityHost.AddInvoke(this, methodName, time, repeatRate);
         }
 
-        public void CancelInvoke()
-        {
-            UnityHost.CancelInvoke(this, null);
-        }
-
         public void CancelInvoke(string methodName)
         {
             UnityHost.CancelInvoke(this, methodName);
         }
 
-        public bool IsInvoking(string methodName)
-        {
-            return UnityHost.IsInvoking(this, methodName);
-        }
-
         public Coroutine StartCoroutine(IEnumerator routine)
         {
             return UnityHost.StartCoroutine(this, routine);
-        }
-
-        public void StopCoroutine(Coroutine routine)
-        {
-            if (routine != null) routine.stopped = true;
-        }
-
-        public void StopAllCoroutines()
-        {
-            UnityHost.StopCoroutines(this);
-        }
-
-        public static void print(object message)
-        {
-            Debug.Log(message);
         }
     }
 }

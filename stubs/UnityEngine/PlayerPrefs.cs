@@ -54,25 +54,11 @@ namespace UnityEngine
             return Values.TryGetValue(key, out var v) ? v : defaultValue;
         }
 
-        public static bool HasKey(string key)
-        {
-            return Values.ContainsKey(key);
-        }
-
-        public static void DeleteKey(string key)
-        {
-            if (Values.Remove(key)) File.WriteAllText(path, JsonSerializer.Serialize(values));
-        }
-
         public static void DeleteAll()
         {
             values = new Dictionary<string, string>();
             loadedPath = path;
             if (File.Exists(path)) File.Delete(path);
-        }
-
-        public static void Save()
-        {
         }
     }
 }

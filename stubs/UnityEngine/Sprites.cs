@@ -2,7 +2,4 @@
 // nothing of.
 namespace UnityEngine.Sprites
 {
-    internal static class DataUtility
-    {
-    }
 }

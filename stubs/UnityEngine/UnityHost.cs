@@ -78,7 +78,6 @@ namespace UnityEngine
         /// <summary>One frame: starts, updates, invokes, coroutines, tweens, destroys, scene load.</summary>
         public static void Frame(float seconds)
         {
-            Time.unscaledDeltaTime = seconds;
             Time.deltaTime = seconds * Time.timeScale;
             Time.time += Time.deltaTime;
             Time.unscaledTime += seconds;
@@ -306,12 +305,7 @@ namespace UnityEngine
 
         internal static void CancelInvoke(MonoBehaviour owner, string method)
         {
-            invokes.RemoveAll(i => i.owner == owner && (method == null || i.method == method));
-        }
-
-        internal static bool IsInvoking(MonoBehaviour owner, string method)
-        {
-            return invokes.Exists(i => i.owner == owner && i.method == method);
+            invokes.RemoveAll(i => i.owner == owner && i.method == method);
         }
 
         private static void RunInvokes()

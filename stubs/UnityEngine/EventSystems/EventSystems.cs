@@ -21,6 +21,5 @@ namespace UnityEngine.EventSystems
 
     public class PointerEventData
     {
-        public Vector2 position;
     }
 }

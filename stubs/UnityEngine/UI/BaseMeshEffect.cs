@@ -14,8 +14,6 @@ namespace UnityEngine.UI
     {
         private readonly List<UIVertex> vertices = new List<UIVertex>();
 
-        public int currentVertCount { get { return vertices.Count; } }
-
         public void GetUIVertexStream(List<UIVertex> stream)
         {
             stream.Clear();
