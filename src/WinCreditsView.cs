@@ -40,9 +40,8 @@ public class WinCreditsView : MonoBehaviour
 
     void ShowSpinWin()
     {
-        float win = BaseLevel.instance.aRoundWinCredits;
-        totalWinCreditsText.text = win.ToString("n0");
-        Invoke("SpinWinShown", win > 0 ? winShowSeconds : noWinShowSeconds);
+        totalWinCreditsText.text = BaseLevel.instance.aRoundWinCredits.ToString("n0");
+        Invoke("SpinWinShown", BaseLevel.instance.aSpinWinCredits > 0 ? winShowSeconds : noWinShowSeconds);
     }
 
     void SpinWinShown()
