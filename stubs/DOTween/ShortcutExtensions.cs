@@ -23,30 +23,22 @@ namespace DG.Tweening
 
         public static Tweener DOMoveX(this Transform target, float endValue, float duration, bool snapping = false)
         {
-            return DOTween.Create(target, duration, () =>
+            return Float(target, () => target.position.x, f =>
             {
-                float from = target.position.x;
-                return p =>
-                {
-                    Vector3 v = target.position;
-                    v.x = Snap(DOTween.Lerp(from, endValue, p), snapping);
-                    target.position = v;
-                };
-            });
+                Vector3 v = target.position;
+                v.x = Snap(f, snapping);
+                target.position = v;
+            }, endValue, duration);
         }
 
         public static Tweener DOMoveY(this Transform target, float endValue, float duration, bool snapping = false)
         {
-            return DOTween.Create(target, duration, () =>
+            return Float(target, () => target.position.y, f =>
             {
-                float from = target.position.y;
-                return p =>
-                {
-                    Vector3 v = target.position;
-                    v.y = Snap(DOTween.Lerp(from, endValue, p), snapping);
-                    target.position = v;
-                };
-            });
+                Vector3 v = target.position;
+                v.y = Snap(f, snapping);
+                target.position = v;
+            }, endValue, duration);
         }
 
         public static Tweener DOLocalMove(this Transform target, Vector3 endValue, float duration, bool snapping = false)
@@ -60,16 +52,12 @@ namespace DG.Tweening
 
         public static Tweener DOLocalMoveY(this Transform target, float endValue, float duration, bool snapping = false)
         {
-            return DOTween.Create(target, duration, () =>
+            return Float(target, () => target.localPosition.y, f =>
             {
-                float from = target.localPosition.y;
-                return p =>
-                {
-                    Vector3 v = target.localPosition;
-                    v.y = Snap(DOTween.Lerp(from, endValue, p), snapping);
-                    target.localPosition = v;
-                };
-            });
+                Vector3 v = target.localPosition;
+                v.y = Snap(f, snapping);
+                target.localPosition = v;
+            }, endValue, duration);
         }
 
         public static Tweener DOScale(this Transform target, Vector3 endValue, float duration)
@@ -88,16 +76,12 @@ namespace DG.Tweening
 
         public static Tweener DOScaleY(this Transform target, float endValue, float duration)
         {
-            return DOTween.Create(target, duration, () =>
+            return Float(target, () => target.localScale.y, f =>
             {
-                float from = target.localScale.y;
-                return p =>
-                {
-                    Vector3 v = target.localScale;
-                    v.y = DOTween.Lerp(from, endValue, p);
-                    target.localScale = v;
-                };
-            });
+                Vector3 v = target.localScale;
+                v.y = f;
+                target.localScale = v;
+            }, endValue, duration);
         }
 
         public static Tweener DORotate(this Transform target, Vector3 endValue, float duration, RotateMode mode = RotateMode.Fast)
@@ -182,27 +166,29 @@ namespace DG.Tweening
 
         public static Tweener DOFade(this SpriteRenderer target, float endValue, float duration)
         {
-            return DOTween.Create(target, duration, () =>
+            return Float(target, () => target.color.a, f =>
             {
-                float from = target.color.a;
-                return p =>
-                {
-                    Color c = target.color;
-                    c.a = DOTween.Lerp(from, endValue, p);
-                    target.color = c;
-                };
-            });
+                Color c = target.color;
+                c.a = f;
+                target.color = c;
+            }, endValue, duration);
         }
 
         public static Tweener DOFillAmount(this Image target, float endValue, float duration)
         {
-            return DOTween.Create(target, duration, () =>
-            {
-                float from = target.fillAmount;
-                return p => target.fillAmount = DOTween.Lerp(from, endValue, p);
-            });
+            return Float(target, () => target.fillAmount, f => target.fillAmount = f, endValue, duration);
         }
         #endregion
+
+        /// <summary>Tweens one value of the target, read when the tween starts.</summary>
+        private static Tweener Float(object target, Func<float> get, Action<float> set, float endValue, float duration)
+        {
+            return DOTween.Create(target, duration, () =>
+            {
+                float from = get();
+                return p => set(DOTween.Lerp(from, endValue, p));
+            });
+        }
 
         private static Tweener Rotate(Transform target, Func<Vector3> get, Action<Vector3> set, Vector3 endValue, float duration, RotateMode mode)
         {
