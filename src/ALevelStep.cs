@@ -22,10 +22,9 @@ public class ALevelStep
 
     public void InvokeStep(float delayTime)
     {
-        // The delayTime argument is ignored; the action runs immediately.
         if (stepAction != null)
         {
-            stepAction.Invoke();
+            GlobalGameOject.Instance.DelayMethod(() => stepAction.Invoke(), delayTime);
         }
     }
 }

@@ -498,20 +498,16 @@ public class BaseLevel : MonoBehaviour
             }
         }
 
-        // Auto-spin starts the next round straight from here, so the ARoundEnd broadcast and the
-        // legends box roll below run after that round has started.
-        if (isAutoSpining)
-        {
-            ARoundNone();
-            ARoundStart();
-        }
-        else
-        {
-            ARoundNone();
-        }
+        ARoundNone();
         SendMess(LevelSteps.ARoundEnd);
 
         LegendsData.Instance.RandomAddLegendsBox();
+
+        // Auto-spin starts the next round once this one has ended.
+        if (isAutoSpining)
+        {
+            ARoundStart();
+        }
     }
     /// <summary>
     /// Broadcasts None twice, once here and once inside SetNone.

@@ -43,6 +43,8 @@ public class BetView : MonoBehaviour
         Messenger.RemoveListener(GameData.Instance.curBetId.GetKey() + "Changed", OnBetChanged);
         Messenger.RemoveListener("BetLock", LockTheBet);
         Messenger.RemoveListener("BetUnlock", UnLockTheBet);
+        Messenger.RemoveListener("GameData_LevelUp_Message", OnLevelUp);
+        BaseLevel.instance.RemoveStepListen(LevelSteps.None, AroundNone);
     }
 
     void Init()
@@ -53,7 +55,6 @@ public class BetView : MonoBehaviour
         Messenger.AddListener("BetLock", LockTheBet);
         Messenger.AddListener("BetUnlock", UnLockTheBet);
 
-		// The LevelSteps.None step listener is not removed in OnDestroy.
 		BaseLevel.instance.AddStepListen(LevelSteps.None, AroundNone);
 
         Messenger.AddListener("GameData_LevelUp_Message",OnLevelUp);

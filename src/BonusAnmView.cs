@@ -9,6 +9,6 @@ public class BonusAnmView : MonoBehaviour
 
     public static void ShowView()
     {
-        LoadPrefab.LoadView<BonusAnmView>(string.Empty, instance);
+        LoadPrefab.LoadView<BonusAnmView>(string.Empty, ref instance);
     }
 }

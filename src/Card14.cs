@@ -33,8 +33,8 @@ public class Card14 : MonoBehaviour
             beAttackAnm.gameObject.SetActive(false);
             beAttackAnm.gameObject.SetActive(true);
 
-            // Hides the animation after two seconds; calling again within that time queues another
-            // hide.
+            // Hides the animation two seconds after the last hit.
+            CancelInvoke("DisActiveAm");
             Invoke("DisActiveAm", 2);
         }
     }

@@ -47,12 +47,11 @@ public class Card8 : MonoBehaviour
     //锥
     public void BeFired(GameObject anm)
     {
-        CleanFrozenAnm();
-
         // Only a wild frozen at least twice can catch fire, and catching fire clears its frozen
         // count.
         if (curFrozenTimes > 1&& myCard.cardType == CardType.Wild)
         {
+            CleanFrozenAnm();
             isBeFIre = true;
             isBeFrozen = false;
             curFrozenTimes = 0;
@@ -68,6 +67,7 @@ public class Card8 : MonoBehaviour
         if (myCard.cardType == CardType.Wild)
         {
             isBeFIre = false;
+            CleanFireAnm();
             // The first freeze resets the bet, so with the increment below a single freeze gives 1
             // and each further one adds 1.
             if (!isBeFrozen)
@@ -85,7 +85,7 @@ public class Card8 : MonoBehaviour
     {
         if (frozenAnm == null)
         {
-            frozenAnm = Instantiate(anm);
+            frozenAnm = Instantiate(anm, transform, false);
             frozenAnm.transform.localPosition = Vector3.zero;
         }
         frozenAnm.SetActive(false);
@@ -104,7 +104,7 @@ public class Card8 : MonoBehaviour
     {
         if (fireAnm == null)
         {
-            fireAnm = Instantiate(anm);
+            fireAnm = Instantiate(anm, transform, false);
             fireAnm.transform.localPosition = Vector3.zero;
         }
         fireAnm.SetActive(false);

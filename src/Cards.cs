@@ -131,8 +131,8 @@ public class Cards : MonoBehaviour
         bool isPlayFreeSpinSound = false;
         bool isPlayingFreeSpinSound = false;
 
-        // Column 0 is never stopped here, so its cards keep moving if they use the default motion.
-        for (int i = 1; i <= maxGroupInt; i++)
+        // Column 0 is stopped too, so no card is left moving; only in-game cards count below.
+        for (int i = 0; i <= maxGroupInt; i++)
         {
 
             // When exactly two free-spin symbols have landed, the next column holds a 2.5 s
@@ -164,15 +164,15 @@ public class Cards : MonoBehaviour
 
             for (int j = 0; j <= maxRowInt; j++)
             {
-                // Row 0 is excluded from the free-spin count.
-                if (cards[i, j].cardType == CardType.FreeSpin && j > 0)
+                // Column 0 and row 0 are excluded from the free-spin count.
+                if (cards[i, j].cardType == CardType.FreeSpin && i > 0 && j > 0)
                 {
                     freeSpinCount += 1;                    
                 }
 
 
                 cards[i, j].CardStopMove();
-                if (cards[i, j].cardType == CardType.FreeSpin && j > 0)
+                if (cards[i, j].cardType == CardType.FreeSpin && i > 0 && j > 0)
                 {
                     if (freeSpinAppearAnm != null)
                     {

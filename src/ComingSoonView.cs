@@ -23,7 +23,7 @@ public class ComingSoonView : MonoBehaviour
         }
         else
         {
-            if (instance.gameObject.activeInHierarchy)
+            if (!instance.gameObject.activeInHierarchy)
             {
                 instance.gameObject.SetActive(true);
                 TopUI.instance.ShowMask(0.6f);

@@ -21,14 +21,14 @@ public class ExpView : MonoBehaviour
     // Use this for initialization
     void Awake()
     {
+        anmText = expText.GetComponent<AnmTextUI>();
+        expBar1Anm = expBar.GetComponent<AnmImgFillAmount>();
         // Subscribed in Awake so a change raised before Start is not missed.
         AddListeners();
     }
 
     void Start()
     {
-        anmText = expText.GetComponent<AnmTextUI>();
-        expBar1Anm = expBar.GetComponent<AnmImgFillAmount>();
         OnExpChanged();
     }
 
@@ -36,6 +36,11 @@ public class ExpView : MonoBehaviour
     void Update()
     {
 
+    }
+
+    void OnDestroy()
+    {
+        Messenger.RemoveListener("GameData_CurExpChanged_Message", OnExpChanged);
     }
 
 

@@ -7,7 +7,7 @@ using DG.Tweening;
 /// </summary>
 public class FreeSpinTipView : MonoBehaviour
 {
-    public static FreeSpinAnmView instance;
+    public static FreeSpinTipView instance;
     public const string viewPath = "Modules/FreeSpinAnm/FreeSpinTipView";
 
     public Text remainTimesText;
@@ -32,7 +32,7 @@ public class FreeSpinTipView : MonoBehaviour
 
     static public void ShowView()
     {
-        instance = TopUI.instance.LoadUIWithOutMask<FreeSpinAnmView>(viewPath);
+        instance = TopUI.instance.LoadUIWithOutMask<FreeSpinTipView>(viewPath);
     }
 
     /// <summary>

@@ -35,12 +35,12 @@ public class GameManager : MonoBehaviour
 	
 	// Update is called once per frame
 	void Update () {
-        // Every screenSleepTime seconds sets Screen.sleepTimeout to 0 again.
+        // Every screenSleepTime seconds keeps the screen from sleeping again.
         myScreenSleepTime -= Time.deltaTime;
         if (myScreenSleepTime < 0)
         {
             myScreenSleepTime = screenSleepTime;
-            Screen.sleepTimeout = 0;
+            Screen.sleepTimeout = SleepTimeout.NeverSleep;
         }
     }
 

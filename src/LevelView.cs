@@ -25,6 +25,11 @@ public class LevelView : MonoBehaviour {
     {		
 	}
 
+    private void OnDestroy()
+    {
+        Messenger.RemoveListener("GameData_LevelUp_Message", LevelUp);
+    }
+
     void LevelUp()
     {
         levelText.text = GameData.Instance.curLevel.data.ToString();

@@ -26,7 +26,7 @@ public class LoadPrefab
     /// <typeparam name="T">
     /// T必须是UnityEngine.Object的一个子类
     /// </typeparam>
-    public static void LoadView<T>(string path, T obj) where T : MonoBehaviour
+    public static void LoadView<T>(string path, ref T obj) where T : MonoBehaviour
     {
         T resourceObj = Resources.Load<T>(path);
         obj = GameObject.Instantiate(resourceObj);

@@ -84,9 +84,7 @@ public class MiniGame_ChooseFootBall : AMiniGame
             values.Add(10);
         }
         values = values.GetRandomNotRepeat(values.Count);
-        // Start then shows valueWInCoinss in this text, because Start runs after this method's
-        // caller has begun.
-        totalWinCoinsText.text = "0";
+        totalWinCoinsText.text = valueWInCoinss.ToString("n0");
     }
     //ValueChoose
     //ValueChoose

@@ -290,12 +290,10 @@ public class MiniGame_ClickFootBall : MonoBehaviour
 
     public void FlyAFootBall()
     {
-        aFootBall.SetActive(true);
-        footBallButton.enabled = true;
         curTime = 0;
 
-        // Any active top mask skips the flight, leaving the ball visible with its collider enabled
-        // and hasFootBall unchanged.
+        // Any active top mask skips the flight, leaving the ball as it was and hasFootBall
+        // unchanged.
         if (TopestUI.instance.mask.IsActive())
         {
             return;
@@ -305,6 +303,8 @@ public class MiniGame_ClickFootBall : MonoBehaviour
         {
             return;
         }
+        aFootBall.SetActive(true);
+        footBallButton.enabled = true;
         
         ShowMask();
         hasFootBall = true;

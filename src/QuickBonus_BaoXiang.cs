@@ -107,6 +107,11 @@ public class QuickBonus_BaoXiang : MonoBehaviour
     /// <param name="key"></param>
     public void ClickABox(int key)
     {
+        // Once maxBoxCount boxes are open, further clicks open nothing until the game closes.
+        if (hasOpenBox >= maxBoxCount)
+        {
+            return;
+        }
         Sound.instances.PlayEffect(openClip);
 
         if (openSpi != null)

@@ -41,7 +41,7 @@ public class SixTurnTableView : MonoBehaviour
         for (int c = 6, i = 0; i < c; i++)
         {
             items[i].gameObject.SetActive(true);
-            items[i].transform.localEulerAngles = new Vector3(0, 0, i * c);
+            items[i].transform.localEulerAngles = new Vector3(0, 0, i * 360 / c);
         }
     }
 

@@ -31,9 +31,8 @@ public class SlotLevel1 : BaseLevel
     }
 
     /// <summary>
-    /// Two wilds in a row with at least one card between them expand to fill the gap. The check
-    /// runs inside the inner loop, so a row can trigger the animation more than once as
-    /// endWildIndex moves.
+    /// Two wilds in a row with at least one card between them expand to fill the gap, once per row
+    /// from its first wild to its last.
     /// </summary>
     public override void SpinAnmPlayEnd()
     {
@@ -54,11 +53,11 @@ public class SlotLevel1 : BaseLevel
                 {
                     endWildIndex = j;
                 }
-                if (startWildIndex > 0 & endWildIndex > startWildIndex + 1)
-                {
-                    hasWildChange = true;
-                    PlayChangeWildAnm(i, startWildIndex, endWildIndex);
-                }
+            }
+            if (startWildIndex > 0 & endWildIndex > startWildIndex + 1)
+            {
+                hasWildChange = true;
+                PlayChangeWildAnm(i, startWildIndex, endWildIndex);
             }
         }
 

@@ -135,9 +135,9 @@ public class SlotLevel10 : BaseLevel
         eachCardFreeSpinPaorbty -= 0.02f;
         bigBonusPorbty -= 0.005f;
 
-        // bigBonusPorbty gets no lower bound here, so repeated calls can push it below zero.
         freeSpinProbty = Mathf.Max(0.2f, freeSpinProbty);
         eachCardFreeSpinPaorbty = Mathf.Max(eachCardFreeSpinPaorbty, 0.05f);
+        bigBonusPorbty = Mathf.Max(bigBonusPorbty, 0f);
     }
     #endregion
 }

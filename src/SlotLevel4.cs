@@ -23,9 +23,9 @@ public class SlotGroup4{
 	}
 	public void SetWild(float probty){
 		foreach (ACard card in cardList) {
-			// Each card rolls in turn. The first hit makes one card wild, flags the reel, and
-			// stops.
-			if(card.myGroupInt > 0 & probty.ToProbty()){
+			// Each visible card rolls in turn. The first hit makes one card wild, flags the reel,
+			// and stops.
+			if(card.myRowInt > 0 & probty.ToProbty()){
 				card.cardType = CardType.Wild;
 				isSeted = true;
 				isFristSet = true;

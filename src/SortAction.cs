@@ -11,7 +11,7 @@ public class SortAction : IComparer
 
     public int Compare(object x, object y)
     {
-        // Returns this object's index whatever x and y are.
-        return index;
+        // Orders actions by their index.
+        return ((SortAction)x).index.CompareTo(((SortAction)y).index);
     }
 }

@@ -43,7 +43,8 @@ public class UnityRemoteConfig {
         string[] tmpKeyValues = defConfig.Split(',');
         for (int i = 0; i < tmpKeyValues.Length; i++) {
             string[] config = tmpKeyValues[i].Split('=');
-            if (!dic.ContainsKey(config[0])) {
+            // An entry without '=' (such as after a trailing comma) is skipped.
+            if (config.Length > 1 && !dic.ContainsKey(config[0])) {
                 dic.Add(config[0], config[1]);
             }
         }
@@ -71,7 +72,7 @@ public class UnityRemoteConfig {
         defValue = PlayerPrefs.GetString("RemoteSetting" + key, defValue);
         defValue = RemoteSettings.GetString(key, defValue);
         PlayerPrefs.SetString("RemoteSetting" + key, defValue);
-        string[] numbers = defValue.Split(',');
+        string[] numbers = defValue.Split(new char[] { ',' }, System.StringSplitOptions.RemoveEmptyEntries);
         for (int i = 0; i < numbers.Length; i++) {
             // Invariant culture keeps "0.5,1" parsing as 0.5 and 1 on comma-decimal devices.
             keys.Add(float.Parse(numbers[i], CultureInfo.InvariantCulture));

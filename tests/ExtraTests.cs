@@ -124,6 +124,16 @@ public class ExtraTests
         Assert.Null(GameReset.Live<MiniGameChooseView>().FirstOrDefault());
         Assert.Equal(3, GameReset.Live<QuickBonus_BaoXiang>().FirstOrDefault().maxBoxCount);
         Assert.Equal(1, ends);
+
+        // A box clicked after the third opens nothing and the game ends once.
+        Host.Wait(0.1f);
+        float coins = GameData.Instance.totalCoins.data;
+        for (int i = 1; i <= 3; i++) Assert.True(Host.Click("box" + i));
+        float paid = GameData.Instance.totalCoins.data - coins;
+        Assert.True(Host.Click("box4"));
+        Assert.Equal(coins + paid, GameData.Instance.totalCoins.data);
+        Host.Wait(6);
+        Assert.Equal(2, ends);
         Assert.Empty(UnityHost.Errors);
     }
 

@@ -82,6 +82,7 @@ public class InGameTests
             Assert.Equal(coins - bet, Data.totalCoins.data);
             Assert.Equal((coins - bet).ToString("n0"), GameReset.Text("totalCoins"));
             WaitRoundEnd();
+            Assert.DoesNotContain(Cards.instance.allCards, c => c.isMoving);
             var level = BaseLevel.instance;
             Assert.Equal(level.aSpinResult.normalWinCredits, level.aRoundWinCredits);
             Assert.Equal(coins - bet + level.aRoundWinCredits, Data.totalCoins.data);
@@ -110,7 +111,8 @@ public class InGameTests
     [Fact]
     public void AutoSpinRunsUntilSwitchedOffOrABigWin()
     {
-        OpenLevel1();
+        // No bonus chest, which waits for the player's pick.
+        OpenLevel1(change: data => Pool(data, CardType.Bonus, 0));
         int rounds = 0;
         BaseLevel.instance.AddStepListen(LevelSteps.ARoundStartSuccess, () => rounds++);
         Assert.True(Host.Click("autoSpinToggle"));

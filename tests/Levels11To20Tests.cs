@@ -79,7 +79,12 @@ public class Levels11To20Tests
             Round(step: () =>
             {
                 // The free spins that slot 2 gives each turn the wheel again: they draw slot 5.
-                if (Host.Click("SixTurnTableView/spinButton") && ++wheels == 1 && slot == 2) draw = 5;
+                if (Host.Click("SixTurnTableView/spinButton"))
+                {
+                    var items = GameReset.Live<SixTurnTableView>().Single().items;
+                    Assert.Equal(new[] { 0f, 60, 120, 180, 240, 300 }, items.Select(i => i.transform.localEulerAngles.z));
+                    if (++wheels == 1 && slot == 2) draw = 5;
+                }
                 Host.Click("box1"); Host.Click("box2"); Host.Click("box3");
             });
             Assert.Empty(Host.Find("SixTurnTableView"));
@@ -201,7 +206,7 @@ public class Levels11To20Tests
         Round(() =>
         {
             for (int group = 1; group <= 3; group++) Cards.GetCard(group, 1).cardType = CardType.FreeSpin;
-        });
+        }, () => Host.Click("FreeSpinComboAnmView/okButton"));
         Assert.True(kept);
         Assert.NotEmpty(stayed);
         Round();

@@ -94,6 +94,17 @@ public class Levels1To10Tests
     public void Level1TwoWildsInARowTurnTheCardsBetweenWildBeforeTheCheck()
     {
         var level = Open<SlotLevel1>(1, (l, d) => l.eachRowDoubleWildProbty = 10);
+        var shifts = new List<float>();
+        On(LevelSteps.CheckSpinResult, () =>
+        {
+            // The first wild of a filled row was brought forward once, by 11.
+            for (int row = 1; row <= 3; row++)
+            {
+                var wilds = Enumerable.Range(1, 5).Where(g => Type(g, row) == CardType.Wild).ToList();
+                var first = Cards.GetCard(wilds.First(), row);
+                if (wilds.Last() - wilds.First() >= 2) shifts.Add(first.transform.localPosition.z - first.startPos.z);
+            }
+        });
         Round();
         int filled = 0;
         for (int row = 1; row <= 3; row++)
@@ -104,6 +115,7 @@ public class Levels1To10Tests
             if (wilds.Last() - wilds.First() >= 2) filled++;
         }
         Assert.True(filled > 0);
+        Assert.Equal(Enumerable.Repeat(-11f, filled), shifts);
         Assert.Equal(LineWin(), level.aSpinWinCredits);
         SpinsAgain();
     }
@@ -171,7 +183,8 @@ public class Levels1To10Tests
     [Fact]
     public void Level5AWildTurnsItsReelWildAndRespinsWhileNewWildReelsComeWithTheLevelsBonusChest()
     {
-        var level = Open<SlotLevel5>(5, (l, d) => { l.wildProbtyEachGroup = 0.4f; Pool(d, CardType.Bonus, 150); Pool(d, CardType.FreeSpin, 0); });
+        // The first reel surely turns wild; each new wild reel cuts the chance of the next one.
+        var level = Open<SlotLevel5>(5, (l, d) => { l.wildProbtyEachGroup = 1.01f; l.wildProbtySubRate = 0; Pool(d, CardType.Bonus, 150); Pool(d, CardType.FreeSpin, 0); });
         var wildReels = new List<string>();
         var specials = new List<bool>();
         On(LevelSteps.StartPlaySpinAnm, () => specials.Add(Cards.instance.allCards.Any(c => c.cardType == CardType.Bonus || c.cardType == CardType.FreeSpin)));
@@ -186,6 +199,8 @@ public class Levels1To10Tests
         RoundEnd();
 
         Assert.True(wildReels.Count >= 2);
+        Assert.Equal('W', wildReels[0][0]);
+        Assert.NotEqual("WWWWW", wildReels[0]);
         for (int k = 1; k < wildReels.Count; k++)
         {
             Assert.All(Enumerable.Range(0, 5), g => Assert.True(wildReels[k - 1][g] == '-' || wildReels[k][g] == 'W'));
@@ -274,6 +289,7 @@ public class Levels1To10Tests
         var frozen = level.allCard8Dic.Values.Where(c => c.isBeFrozen).ToList();
         Assert.NotEmpty(frozen);
         Assert.All(frozen, c => Assert.Equal(1, c.winBet));
+        Assert.All(frozen, c => Assert.Same(c.transform, c.frozenAnm.transform.parent));
 
         Round();
         Assert.All(frozen, c => Assert.Equal(CardType.Wild, c.myCard.cardType));
@@ -283,6 +299,7 @@ public class Levels1To10Tests
         GameData.Instance.totalWinCoins.data = 0;
         Round();
         Assert.All(frozen, c => Assert.True(c.isBeFIre && !c.isBeFrozen && c.winBet >= 1 && c.winBet <= 3));
+        Assert.All(frozen, c => Assert.Same(c.transform, c.fireAnm.transform.parent));
         Assert.All(pays, p => Assert.Equal(p.line * (1 + p.bets), p.paid));
         Assert.Contains(pays, p => p.paid > p.line);
         SpinsAgain();

@@ -63,8 +63,10 @@ public class LobbyRewardTests
         Assert.True(Host.Click("okButton"));
 
         // After five collects the next ready bonus opens the wheel and the lights start again.
+        // A trailing comma in the wheel's config text is skipped.
         HourBonusData.Instance.collectTimes.data = 5;
         HourBonusData.Instance.lastCollectTime.data = 0;
+        HourBonusData.Instance.bigBonusValue += ",";
         Host.Wait(1);
         Assert.Contains("text spinText: SPIN", GameReset.Screen());
         Assert.True(Host.Click("bonusButton"));

@@ -7,4 +7,9 @@ namespace UnityEngine
         public static int height = 720;
         public static int sleepTimeout;
     }
+
+    public static class SleepTimeout
+    {
+        public const int NeverSleep = -1;
+    }
 }
