@@ -81,6 +81,12 @@ public class Levels1To10Tests
         return string.Concat(Enumerable.Range(1, 5).Select(g => Enumerable.Range(1, 3).All(r => Type(g, r) == CardType.Wild) ? "W" : "-"));
     }
 
+    /// <summary>The reels 1 to 5 whose card in the row is wild.</summary>
+    private static List<int> RowWilds(int row)
+    {
+        return Enumerable.Range(1, 5).Where(g => Type(g, row) == CardType.Wild).ToList();
+    }
+
     /// <summary>The spin's line win as the board stands now.</summary>
     private static float LineWin()
     {
@@ -100,7 +106,7 @@ public class Levels1To10Tests
             // The first wild of a filled row was brought forward once, by 11.
             for (int row = 1; row <= 3; row++)
             {
-                var wilds = Enumerable.Range(1, 5).Where(g => Type(g, row) == CardType.Wild).ToList();
+                var wilds = RowWilds(row);
                 var first = Cards.GetCard(wilds.First(), row);
                 if (wilds.Last() - wilds.First() >= 2) shifts.Add(first.transform.localPosition.z - first.startPos.z);
             }
@@ -109,7 +115,7 @@ public class Levels1To10Tests
         int filled = 0;
         for (int row = 1; row <= 3; row++)
         {
-            var wilds = Enumerable.Range(1, 5).Where(g => Type(g, row) == CardType.Wild).ToList();
+            var wilds = RowWilds(row);
             Assert.NotEmpty(wilds);
             Assert.All(Enumerable.Range(wilds.First(), wilds.Last() - wilds.First() + 1), g => Assert.Equal(CardType.Wild, Type(g, row)));
             if (wilds.Last() - wilds.First() >= 2) filled++;
