@@ -467,10 +467,9 @@ public class GameData
 
 
     /// <summary>
-    /// Only curBetId broadcasts on change. The methods below that set it also broadcast explicitly,
-    /// so listeners receive the message twice.
+    /// Only the methods below set curBetId, and each broadcasts the change once itself.
     /// </summary>
-    public SInt curBetId = new SInt("GameData_CurBetId", 1, true);
+    public SInt curBetId = new SInt("GameData_CurBetId", 1);
 
     /// <summary>
     /// 当前等级经验
