@@ -189,7 +189,8 @@ public class Levels1To10Tests
     [Fact]
     public void Level5AWildTurnsItsReelWildAndRespinsWhileNewWildReelsComeWithTheLevelsBonusChest()
     {
-        // The first reel surely turns wild; each new wild reel cuts the chance of the next one.
+        // The first reel surely turns wild; a sub rate of 0 then leaves the other reels of that spin
+        // as they fell.
         var level = Open<SlotLevel5>(5, (l, d) => { l.wildProbtyEachGroup = 1.01f; l.wildProbtySubRate = 0; Pool(d, CardType.Bonus, 150); Pool(d, CardType.FreeSpin, 0); });
         var wildReels = new List<string>();
         var specials = new List<bool>();
