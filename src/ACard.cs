@@ -303,7 +303,7 @@ public class ACard : MonoBehaviour
         {
             if (cardWinAnm == null)
             {
-                cardWinAnm = GameObject.Instantiate(CardData.instance.cardWinAnm.gameObject) as GameObject;
+                cardWinAnm = GameObject.Instantiate(CardData.instance.cardWinAnm.gameObject);
                 cardWinAnm.name = this.gameObject.name + "_WinAnm";
             }
 

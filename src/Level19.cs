@@ -130,7 +130,7 @@ public class Level19 : BaseLevel {
             {
 
                 // Columns whose symbol is above Win5 never convert.
-                if (Cards.instance.cards[i, j].cardType != firstCardType || (int)firstCardType > (int)CardType.Win5)
+                if (Cards.instance.cards[i, j].cardType != firstCardType || firstCardType > CardType.Win5)
                 {
                     isSame = false;
                     break;

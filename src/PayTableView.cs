@@ -47,7 +47,7 @@ public class PayTableView : MonoBehaviour
     void CreatAItem(ACardProb cardType)
     {
         // The template aItem is cloned and activated, so it can stay inactive in the scene.
-        var item = GameObject.Instantiate(aItem, itemsParent, false) as APayTableItem;
+        var item = GameObject.Instantiate(aItem, itemsParent, false);
         item.gameObject.SetActive(true);
         item.cardProb = cardType;
         item.Init();

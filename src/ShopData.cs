@@ -202,7 +202,7 @@ public class ShopData
         GameData.Instance.GetCoins(coins);
         //Add diamonds
         var diamonds = product.vipPoints;
-        GameData.Instance.GetDiamonds((int)diamonds);
+        GameData.Instance.GetDiamonds(diamonds);
         //Display
         GetCreditsView.ShowGetCredits(product.credits , coins - product.credits, false) ;
 
@@ -236,7 +236,7 @@ public class ShopData
         float coins = product.credits;
         GameData.Instance.GetCoins(coins);
         var diamonds = product.vipPoints;
-        GameData.Instance.GetDiamonds((int)diamonds);
+        GameData.Instance.GetDiamonds(diamonds);
         GetCreditsView.ShowGetCredits(product.credits , coins - product.credits, false) ;
     }
 

@@ -153,7 +153,7 @@ public class SlotLevel20 : BaseLevel
                 {
                     // Only symbols below Win10 can be turned wild. The type changes right away,
                     // but the visible card updates when its ball lands.
-                    if (Extends.ToProbty(setBallProbty) && (int)cards[i, j].cardType < (int)CardType.Win10)
+                    if (Extends.ToProbty(setBallProbty) && cards[i, j].cardType < CardType.Win10)
                     {
                         setBallList.Add(cards[i, j]);
                         cards[i, j].cardType = CardType.Wild;

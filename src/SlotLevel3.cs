@@ -50,7 +50,7 @@ public class SlotLevel3 : BaseLevel {
 					card.cardType = CardType.Wild;
 				}
 				// Winners move to row 0 of their column so that they fall in from the top.
-				card.transform.position = Cards.instance.cards[(int)card.myGroupInt, 0].transform.position;
+				card.transform.position = Cards.instance.cards[card.myGroupInt, 0].transform.position;
 			}
 		}
 		// The wild chance shrinks with each cascade, e.g. 0.1, then 0.075, then 0.05625.
