@@ -57,21 +57,15 @@ public class AdsData
     //获取当前奖励
     public float GetCurCreditsReward()
     {
-        float total = 0;
-
         // Flat reward plus a per-level part; with the defaults (2000, 0) the level has no effect.
-        total = baseCreditsBonus + GameData.Instance.curLevel.data * levelCreditsBonus;
-
-        return total;
+        return baseCreditsBonus + GameData.Instance.curLevel.data * levelCreditsBonus;
     }
 
     public float GetVipBonusReward()
     {
-        float total = 0;
-
         // watchAdBonus is a multiplier, so 1.5 on a 2000 base gives 1000 extra; values under 1 are
         // clamped to 0 below.
-        total = GetCurCreditsReward() * (VipData.Instance.GetCurVipInfo().watchAdBonus-1);
+        float total = GetCurCreditsReward() * (VipData.Instance.GetCurVipInfo().watchAdBonus-1);
 
         total = Mathf.Max(total, 0);
 

@@ -124,10 +124,7 @@ public class Cards : MonoBehaviour
     IEnumerator PlayCardGroupStop()
     {
 
-        float delayTime = 0f;
         int freeSpinCount = 0;
-        int jackpotCount = 0;
-        int bonusCount = 0;
         bool isPlayFreeSpinSound = false;
         bool isPlayingFreeSpinSound = false;
 

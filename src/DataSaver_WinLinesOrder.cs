@@ -45,7 +45,6 @@ public class DataSaver_WinLinesOrder : MonoBehaviour
             }
             winLines.Add(newLine);
         }
-        int num = lineOrders.Count;
         Debug.Log("中奖线数量" + winLines.Count);
 
     }
@@ -98,14 +97,11 @@ public class OneLine
 
     public bool IsContainType(CardType type)
     {
-        bool isContain = false;
-
-        return isContain;
+        return false;
     }
 
     public bool IsContainTypeInWinLine(CardType type)
     {
-        bool isContain = false;
         // Only the winning part of the line, reels 1 to lineWinNum, is searched.
         for (int i = 1; i <= lineWinNum; i++)
         {
@@ -114,6 +110,6 @@ public class OneLine
                 return true;
             }
         }
-        return isContain;
+        return false;
     }
 }

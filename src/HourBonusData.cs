@@ -59,8 +59,7 @@ public class HourBonusData
     private void GetConfigs()
     {
         configDic.Clear();
-        string defValue = defConfigs;
-        configDic = UnityRemoteConfig.Instance.GetConfigDic(configKey, defValue);
+        configDic = UnityRemoteConfig.Instance.GetConfigDic(configKey, defConfigs);
         baseBonusCredits = Extends.GetFloat(configDic, "baseBonus", 100);
         levelBet = Extends.GetFloat(configDic, "levelBet", 1);
         // Fallback of 3 seconds applies only if the key is missing from both remote and default
@@ -75,9 +74,7 @@ public class HourBonusData
     /// </summary>
     public bool IsCanCollectBonus()
     {
-        bool isReady = false;
-        isReady = (NTPTime.Instance.lastGetTime - DateTime.FromFileTimeUtc(lastCollectTime.data)).TotalSeconds > bonusTimeDistance;
-        return isReady;
+        return (NTPTime.Instance.lastGetTime - DateTime.FromFileTimeUtc(lastCollectTime.data)).TotalSeconds > bonusTimeDistance;
     }
 
     /// <summary>
@@ -85,16 +82,13 @@ public class HourBonusData
     /// </summary>
     public float GetCurBonusCreditsValue()
     {
-        float v = 0;
-        v = (baseBonusCredits + GameData.Instance.curLevel.data * levelBet);
+        float v = baseBonusCredits + GameData.Instance.curLevel.data * levelBet;
         v *= VipData.Instance.GetCurVipInfo().hourBonusBet;
         return v;
     }
 
     public float GetCurNotVipCreditsValue()
     {
-        float v = 0;
-        v = (baseBonusCredits + GameData.Instance.curLevel.data * levelBet);
-        return v;
+        return baseBonusCredits + GameData.Instance.curLevel.data * levelBet;
     }
 }

@@ -139,8 +139,7 @@ public class Level19 : BaseLevel {
 
             if (isSame)
             {
-                int tempI = i;
-                PlayGroupChangeAnm(tempI);
+                PlayGroupChangeAnm(i);
                 hasChangeAnm = true;
             }
         }

@@ -14,7 +14,7 @@ public class LoadPrefab
         // The 'as' cast gives null when the path is missing or is not a GameObject, and
         // Instantiate then throws.
         GameObject obj = Resources.Load(path) as GameObject;
-        GameObject go = (GameObject)UnityEngine.Object.Instantiate(obj);
+        UnityEngine.Object.Instantiate(obj);
     }
 
 
@@ -42,7 +42,7 @@ public class LoadPrefab
         // scene.
         string levelPath = "Level/Level" + sceneIndex.ToString() + "/Level" + sceneIndex.ToString();
         GameObject obj = Resources.Load(levelPath) as GameObject;
-        GameObject go = (GameObject)UnityEngine.Object.Instantiate(obj);
+        UnityEngine.Object.Instantiate(obj);
     }
 
 }

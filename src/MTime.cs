@@ -33,18 +33,14 @@ public class MTime
     //获得现在和某个时间的间隔时间
     public int GetNowToLastTime(DateTime time, DateTime lastCollectTime)
     {
-        int temp = 0;
-        temp = GetTimeInt(time) - GetTimeInt(lastCollectTime);
-        return temp;
+        return GetTimeInt(time) - GetTimeInt(lastCollectTime);
     }
 
     //获得现在和某个时间的间隔时间
     public long GetNowToLastTime(DateTime time, long lastCollectTime)
     {
-        long temp = 0;
         // lastCollectTime must be a value produced by GetTimeInt, in seconds since the same epoch.
-        temp = GetTimeInt(time) - lastCollectTime;
-        return temp;
+        return GetTimeInt(time) - lastCollectTime;
     }
 
     //获得某个时间int值
@@ -60,9 +56,7 @@ public class MTime
     //将int转变为时间
     public string IntToTime(int timeInt)
     {
-        string temp = string.Empty;
         // Hours are not wrapped at 24 and parts are not zero-padded: 3725 gives "1:2:5".
-        temp = timeInt / 3600 + ":" + timeInt % 3600 / 60 + ":" + timeInt % 3600 % 60;
-        return temp;
+        return timeInt / 3600 + ":" + timeInt % 3600 / 60 + ":" + timeInt % 3600 % 60;
     }
 }

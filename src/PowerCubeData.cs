@@ -102,12 +102,9 @@ public class PowerCubeData
 
     public static int GetCurTime()
     {
-        int num = 0;
         DateTime time = NTPTime.Instance.lastGetTime;
-        num = time.DayOfYear;
         //add year
-        num = time.Year * 1000 + num;
-        return num;
+        return time.Year * 1000 + time.DayOfYear;
     }
 
     public void BuyATicket(APowerCubeTicket ticket)

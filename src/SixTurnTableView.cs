@@ -63,8 +63,8 @@ public class SixTurnTableView : MonoBehaviour
 
         spinButton.enabled = false;
 
-        Transform star = ResourcesMansger.Instance.LoadEffect("Parts/StarTraiPart/StarTraiPart",transform,Vector3.zero);
-        Transform star2 = ResourcesMansger.Instance.LoadEffect("Parts/StarExplandPart/StarExplandPart", transform, Vector3.zero);
+        ResourcesMansger.Instance.LoadEffect("Parts/StarTraiPart/StarTraiPart",transform,Vector3.zero);
+        ResourcesMansger.Instance.LoadEffect("Parts/StarExplandPart/StarExplandPart", transform, Vector3.zero);
         
 
         turntableTrans.DOLocalRotate(new Vector3(0, 0, value), 5.5f, RotateMode.LocalAxisAdd).OnComplete(ShowResult);

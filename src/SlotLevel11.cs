@@ -86,7 +86,7 @@ public class SlotLevel11 : BaseLevel {
 		// to the normal spin result.
 		winKey = MyRandom.GetRandomKey(turnTableItemProbty) + 1;
 
-		SixTurnTableView tableView  = SixTurnTableView.Show(winKey,()=> {
+		SixTurnTableView.Show(winKey,()=> {
 			GetTurnResult();
 		});
 	}

@@ -90,11 +90,8 @@ public class SlotLevel13 : BaseLevel
         // Sized max+1 because groups and rows are indexed from 1; index 0 of each dimension stays
         // null.
         allCards = new Card13[Cards.instance.maxGroupInt+1, Cards.instance.maxRowInt+1];
-        ACard card;
-
-        foreach (var obj in Cards.instance.cards)
+        foreach (var card in Cards.instance.cards)
         {
-            card = obj;
             // Assumes every card in Cards.instance.cards has a distinct group and row inside those
             // bounds.
             allCards[card.myGroupInt, card.myRowInt] = card.transform.gameObject.AddComponent<Card13>();
@@ -106,10 +103,8 @@ public class SlotLevel13 : BaseLevel
     {
         base.StartPlaySpinAnm();
 
-        Card13 card;
-        foreach(var obj in allCards)
+        foreach(var card in allCards)
         {
-            card = obj;
             // Every spin clears the flags first so that columns masked on the previous spin are
             // not masked again.
             card.needMask = false;
@@ -190,10 +185,8 @@ public class SlotLevel13 : BaseLevel
 
     public void SetMask()
     {
-        Card13 card;
-        foreach (var obj in allCards)
+        foreach (var card in allCards)
         {
-            card = obj;
             if (card.needMask)
             {
                 card.SetMask(cardMask);
@@ -207,10 +200,8 @@ public class SlotLevel13 : BaseLevel
         Sound.instances.PlayEffectDelay("sound_panning_boom", 0.4f, 1f);
 
 
-        Card13 card;
-        foreach (var obj in allCards)
+        foreach (var card in allCards)
         {
-            card = obj;
             if (card.needMask)
             {
                 card.PlayMoveMaskAnm(moveMaskAnm);

@@ -33,8 +33,7 @@ public class SlotLevel2 : BaseLevel
         if (BaseLevel.instance.aRoundReuslt.nextFreeSpinTimes > -1)
         {
          
-            var allCardsInGameLastTemp = Cards.instance.allCardsInGame;
-            var allCardsInGameCount = allCardsInGameLastTemp.Count;
+            var allCardsInGameCount = Cards.instance.allCardsInGame.Count;
             for (int i = 0; i < allCardsInGameCount; i++)
             {
                 ACard tempCard = Cards.instance.allCardsInGame[i];

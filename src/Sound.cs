@@ -186,8 +186,7 @@ public class Sound : MonoBehaviour
 
     public void PlayBg(AudioClip clip)
     {
-        var tempclip = m_bgSound.clip == null ? null : m_bgSound.clip;
-        if ((clip != tempclip) && (clip != null))
+        if ((clip != m_bgSound.clip) && (clip != null))
         {
             m_bgSound.clip = clip;
             m_bgSound.Play();
