@@ -191,12 +191,12 @@ public class MiniGame_ChooseFootBall : AMiniGame
                 Sound.instances.PlayEffect("goal");
             });
         //选中的增加了多少 飞过去显示
-        Text num = Instantiate(this.flyText, this.valueChooseView);
-        num.gameObject.SetActive(true);
-        num.transform.localScale = Vector3.one * 0.5f;
-        num.transform.DOScale(1, 0.35f).SetEase(Ease.InOutBack);
-        num.text = Extends.ToKilo(value);
-        num.transform.position = btn.transform.position;
+        Text valueText = Instantiate(this.flyText, this.valueChooseView);
+        valueText.gameObject.SetActive(true);
+        valueText.transform.localScale = Vector3.one * 0.5f;
+        valueText.transform.DOScale(1, 0.35f).SetEase(Ease.InOutBack);
+        valueText.text = Extends.ToKilo(value);
+        valueText.transform.position = btn.transform.position;
         Invoke("ValueChooseContinue", 1);
     }
     /// <summary>
@@ -266,13 +266,13 @@ public class MiniGame_ChooseFootBall : AMiniGame
         // The int version of Random.Range excludes the upper bound, so the chosen multiplier is 1
         // to 3. The other buttons reveal 2 or 3.
         int value = UnityEngine.Random.Range(1, 4);
-        Text num = Instantiate(this.flyText, this.betChooseView);
-        num.gameObject.SetActive(true);
-        num.transform.localScale = Vector3.one * 0.5f;
-        num.transform.DOScale(1, 0.35f).SetEase(Ease.InOutBack);
-        num.text = "X" + value.ToString("n0");
-        num.transform.position = btn.transform.position;
-        num.fontSize = 50;
+        Text valueText = Instantiate(this.flyText, this.betChooseView);
+        valueText.gameObject.SetActive(true);
+        valueText.transform.localScale = Vector3.one * 0.5f;
+        valueText.transform.DOScale(1, 0.35f).SetEase(Ease.InOutBack);
+        valueText.text = "X" + value.ToString("n0");
+        valueText.transform.position = btn.transform.position;
+        valueText.fontSize = 50;
 
         // After this the bet buttons cannot be used, so only one bet choice is made.
         betButtons.IsEnable = false;
@@ -284,14 +284,14 @@ public class MiniGame_ChooseFootBall : AMiniGame
             button.image.color = Color.white;
             if (button != btn)
             {
-                int value1 = UnityEngine.Random.Range(2, 4);
-                Text num1 = Instantiate(this.flyText, this.betChooseView);
-                num1.gameObject.SetActive(true);
-                num1.transform.localScale = Vector3.one * 0.5f;
-                num1.transform.DOScale(1, 0.35f).SetEase(Ease.InOutBack);
-                num1.text = "X" + value1.ToString("n0");
-                num1.transform.position = button.transform.position;
-                num1.fontSize = 50;
+                int otherValue = UnityEngine.Random.Range(2, 4);
+                Text otherValueText = Instantiate(this.flyText, this.betChooseView);
+                otherValueText.gameObject.SetActive(true);
+                otherValueText.transform.localScale = Vector3.one * 0.5f;
+                otherValueText.transform.DOScale(1, 0.35f).SetEase(Ease.InOutBack);
+                otherValueText.text = "X" + otherValue.ToString("n0");
+                otherValueText.transform.position = button.transform.position;
+                otherValueText.fontSize = 50;
             }
         }
         // For example, a pot of 700 with ×3 gives 2100 as the final win.

@@ -36,20 +36,20 @@ public class PayTableView : MonoBehaviour
     {
         payTableItemList.Clear();
         payTableItemDic.Clear();
-        foreach (var cardType in CardData.instance.cardProbList)
+        foreach (var cardProb in CardData.instance.cardProbList)
         {
-            CreatAItem(cardType);
+            CreatAItem(cardProb);
         }
         // Each item is given 250 units of width, plus a 500-unit margin; e.g. 8 items gives 2,500.
         itemsParent.GetComponent<RectTransform>().sizeDelta = new Vector2(payTableItemList.Count * 250 + 500, 500);
     }
 
-    void CreatAItem(ACardProb cardType)
+    void CreatAItem(ACardProb cardProb)
     {
         // The template aItem is cloned and activated, so it can stay inactive in the scene.
         var item = GameObject.Instantiate(aItem, itemsParent, false);
         item.gameObject.SetActive(true);
-        item.cardProb = cardType;
+        item.cardProb = cardProb;
         item.Init();
         // payTableItemDic is cleared in Init but never filled here.
         payTableItemList.Add(item);

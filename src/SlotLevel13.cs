@@ -112,16 +112,15 @@ public class SlotLevel13 : BaseLevel
 
         hasMask = false;
 
-        // Despite the names, maxRow counts groups (columns) and maxCol counts rows within a group.
-        int maxRow = Cards.instance.maxGroupInt;
-        int maxCol = Cards.instance.maxRowInt;
+        int maxGroup = Cards.instance.maxGroupInt;
+        int maxRow = Cards.instance.maxRowInt;
         CardType curType = CardData.instance.normalTypeList.GetRandom();
         CardType everyMaskType = CardData.instance.normalTypeList.GetRandom();
 
         // Decided once per spin, so when true every masked column this spin shares curType.
         bool isSameType = groupSameProbty.ToProbty();
 
-        for (int group = 1; group <= maxRow; group++)
+        for (int group = 1; group <= maxGroup; group++)
         {
             if (eachGroupMaskProbty.ToProbty())
             {
@@ -139,12 +138,12 @@ public class SlotLevel13 : BaseLevel
                     everyMaskType = curType;
                 }
 
-                for (int col = 1; col <= maxCol; col++)
+                for (int row = 1; row <= maxRow; row++)
                 {
-                    allCards[group, col].needMask = true;
+                    allCards[group, row].needMask = true;
                     // The symbol is written to the card data before the reels stop, so the result
                     // check sees the masked symbol.
-                    Cards.instance.cards[group, col].cardType = everyMaskType;
+                    Cards.instance.cards[group, row].cardType = everyMaskType;
                 }
             }
         }

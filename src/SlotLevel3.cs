@@ -57,11 +57,11 @@ public class SlotLevel3 : BaseLevel {
 		combCurWildProbty *= 0.75f;
 		ACard[,] cards = Cards.instance.cards;
 		Cards.instance.allCardsInGame.ForEach(card => {
-			int r = card.myGroupInt;
+			int group = card.myGroupInt;
 
 			// This must run before the next loop clears IsWin, because it reads IsWin for rows
 			// 1–3.
-			card.GetComponent<Card03>().SetCardFall(new bool[]{cards[r, 1].IsWin, cards[r, 2].IsWin, cards[r, 3].IsWin});
+			card.GetComponent<Card03>().SetCardFall(new bool[]{cards[group, 1].IsWin, cards[group, 2].IsWin, cards[group, 3].IsWin});
 		});
 		Cards.instance.allCardsInGame.ForEach(card => {
 			card.IsWin = false;

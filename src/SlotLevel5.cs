@@ -65,9 +65,9 @@ public class SlotLevel5 : BaseLevel
 
         ACard card;
         var cardList = Cards.instance.cards;
-        var cieNum = cardList.GetLength(0);
+        var groupNum = cardList.GetLength(0);
         var rowNum = cardList.GetLength(1);
-        for (int i = 0; i < cieNum; i++)
+        for (int i = 0; i < groupNum; i++)
         {
             for (int j = 0; j < rowNum; j++)
             {
@@ -94,9 +94,9 @@ public class SlotLevel5 : BaseLevel
 
         ACard card;
         var cardList = Cards.instance.cards;
-        var cieNum = cardList.GetLength(0);
+        var groupNum = cardList.GetLength(0);
         var rowNum = cardList.GetLength(1);
-        for (int i = 0; i < cieNum; i++)
+        for (int i = 0; i < groupNum; i++)
         {
             for (int j = 0; j < rowNum; j++)
             {
@@ -145,9 +145,9 @@ public class SlotLevel5 : BaseLevel
         {
             ACard card;
             var cardList = Cards.instance.cards;
-            var cieNum = cardList.GetLength(0);
+            var groupNum = cardList.GetLength(0);
             var rowNum = cardList.GetLength(1);
-            for (int i = 0; i < cieNum; i++)
+            for (int i = 0; i < groupNum; i++)
             {
                 for (int j = 0; j < rowNum; j++)
                 {

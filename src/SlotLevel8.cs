@@ -40,11 +40,11 @@ public class SlotLevel8 : BaseLevel
 
         ACard aCard;
         ACard[,] tempCards = Cards.instance.cards;
-        int lines = tempCards.GetLength(0);
-        int columns = tempCards.GetLength(1);
-        for (int i = 0; i < lines; i++)
+        int groupNum = tempCards.GetLength(0);
+        int rowNum = tempCards.GetLength(1);
+        for (int i = 0; i < groupNum; i++)
         {
-            for (int j = 0; j < columns; j++)
+            for (int j = 0; j < rowNum; j++)
             {
                 aCard = tempCards[i, j];
                 Card8 tempCard8 = aCard.gameObject.AddComponent<Card8>();

@@ -218,9 +218,9 @@ public class Sound : MonoBehaviour
     /// 只播放一次
     /// </summary>
     /// <param name="clip"></param>
-    public void PlayEffect(AudioClip audioName, float vol = 1)
+    public void PlayEffect(AudioClip clip, float vol = 1)
     {
-        m_effectSound.PlayOneShot(audioName, vol);
+        m_effectSound.PlayOneShot(clip, vol);
     }
 
 

@@ -68,16 +68,16 @@ public class UnityRemoteConfig {
     }
 
     public List<float> GetFloatList(string key, string defValue) {
-        List<float> keys = new List<float>();
+        List<float> values = new List<float>();
         defValue = PlayerPrefs.GetString("RemoteSetting" + key, defValue);
         defValue = RemoteSettings.GetString(key, defValue);
         PlayerPrefs.SetString("RemoteSetting" + key, defValue);
         string[] numbers = defValue.Split(new char[] { ',' }, System.StringSplitOptions.RemoveEmptyEntries);
         for (int i = 0; i < numbers.Length; i++) {
             // Invariant culture keeps "0.5,1" parsing as 0.5 and 1 on comma-decimal devices.
-            keys.Add(float.Parse(numbers[i], CultureInfo.InvariantCulture));
+            values.Add(float.Parse(numbers[i], CultureInfo.InvariantCulture));
         }
-        return keys;
+        return values;
     }
 
     public bool GetBool(string key, bool defValue) {

@@ -41,7 +41,7 @@ public class WinLines : MonoBehaviour {
         allWinLines.AddRange(LoadLineData((int)winLineNum));
     }
 
-    List<OneLine> LoadLineData(int lineName)
+    List<OneLine> LoadLineData(int lineNum)
     {
         // Each row starts with the line number, followed by one row index (1-3) per reel. Several
         // rows share the number 8, so the number does not identify a line uniquely.
@@ -60,7 +60,7 @@ public class WinLines : MonoBehaviour {
             new OneLine(new int[] { 8, 3, 1, 3, 3, 3, 3, 3 }),
             new OneLine(new int[] { 8, 3, 1, 2, 3, 3, 3, 3 }),
         };
-        // The lineName argument is not read; every call returns the same twelve rows.
+        // The lineNum argument is not read; every call returns the same twelve rows.
         return oneLinesTemp;
     }
 
