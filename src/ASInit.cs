@@ -378,7 +378,7 @@ public class SBool
         get
         {
             // Only a stored 1 reads as true; any other stored int reads as false.
-            return _data == 1 ? true : false;
+            return _data == 1;
         }
         set
         {

@@ -76,7 +76,7 @@ public class BonusGame_JackpotTurnTable : AMiniGame
         // Two more reverse turns are added. The OutBack overshoot is randomised between -0.3 and
         // 0.3.
         turntableTrans.DOLocalRotate(new Vector3(0,0,toAngle - 720),10,RotateMode.FastBeyond360)
-            .SetEase(Ease.OutBack,(randomX),4)
+            .SetEase(Ease.OutBack,randomX,4)
             .OnComplete(ShowResult);
 
     }

@@ -35,7 +35,7 @@ public class LevelTools : MonoBehaviour
     {
     }
 
-    new public void Update()
+    public void Update()
     {
         // The count is read once, so actions added during this frame wait until the next frame.
         int count = updateActionList.Count;

@@ -85,7 +85,7 @@ public class UnityRemoteConfig {
         // false.
         int boolInt = defValue ? 1 : 0;
         boolInt = PlayerPrefs.GetInt("RemoteSetting" + key, boolInt);
-        defValue = boolInt == 1 ? true : false;
+        defValue = boolInt == 1;
         defValue = RemoteSettings.GetBool(key, defValue);
         boolInt = defValue ? 1 : 0;
         PlayerPrefs.SetInt("RemoteSetting" + key, boolInt);
