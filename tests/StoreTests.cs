@@ -1,11 +1,10 @@
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
-using UnityEngine.UI;
 using Xunit;
 
 /// <summary>
-/// The store and social jobs from the lobby: shop, on-sale offer, piggy bank, VIP, rate us,
+/// The store and social parts of the lobby: shop, on-sale offer, piggy bank, VIP, rate us,
 /// leaderboard and coming soon. Billing pays only where a test says so.
 /// </summary>
 public class StoreTests

@@ -12,10 +12,6 @@ namespace UnityEngine
         private bool active = true;
         private Transform trans;
 
-        public string tag = "Untagged";
-
-        public GameObject() : this("New Game Object") { }
-
         public GameObject(string name) : this(name, true) { }
 
         internal GameObject(string name, bool register)

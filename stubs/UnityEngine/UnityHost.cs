@@ -80,7 +80,6 @@ namespace UnityEngine
         {
             Time.deltaTime = seconds * Time.timeScale;
             Time.time += Time.deltaTime;
-            Time.unscaledTime += seconds;
             Time.frameCount++;
 
             foreach (var b in behaviours.ToArray())
@@ -120,7 +119,6 @@ namespace UnityEngine
             prefabRoot = null;
             sceneToLoad = -1;
             Time.time = 0f;
-            Time.unscaledTime = 0f;
             Time.frameCount = 0;
             Time.timeScale = 1f;
             DG.Tweening.DOTween.Clear();
@@ -424,7 +422,6 @@ namespace UnityEngine
         {
             var copy = new GameObject(source.name, true);
             copy.SetActive(false);
-            copy.tag = source.tag;
             map[source] = copy;
             if (source.transform is RectTransform) copy.SetTransform(new RectTransform());
             map[source.transform] = copy.transform;
