@@ -38,7 +38,7 @@ public class BigWinAnm : MonoBehaviour
             return;
         }
 
-        AnmView.instance.ShowMask(0.6f);
+        AnmView.instance.ShowMask(AUILayer.defMaskAlpha);
         instance = AnmView.instance.LoadAnm<BigWinAnm>(viewPath);
         instance.endAction = end;
         instance.winCreditsText.text = credits.ToString("n0");

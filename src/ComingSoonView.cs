@@ -26,7 +26,7 @@ public class ComingSoonView : MonoBehaviour
             if (!instance.gameObject.activeInHierarchy)
             {
                 instance.gameObject.SetActive(true);
-                TopUI.instance.ShowMask(0.6f);
+                TopUI.instance.ShowMask(AUILayer.defMaskAlpha);
             }
         }
     }

@@ -18,7 +18,7 @@ public class DailyBonusButton : MonoBehaviour
 	/// </summary>
 	void ClickDailyBonusButton()
 	{
-        NetTimeView.ShowView(0.6f);
+        NetTimeView.ShowView(AUILayer.defMaskAlpha);
         NTPTime.Instance.GetNetTime(
             delegate (DateTime time)
             {

@@ -50,7 +50,7 @@ public class DailyBonusView : MonoBehaviour
     static public void ShowView()
     {
         Sound.instances.PlayEffect("button");
-        instance = TopUI.instance.LoadUI<DailyBonusView>(viewPath, 0.6f);
+        instance = TopUI.instance.LoadUI<DailyBonusView>(viewPath, AUILayer.defMaskAlpha);
     }
 
     public void CloseView()

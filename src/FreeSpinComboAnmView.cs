@@ -30,7 +30,7 @@ public class FreeSpinComboAnmView : MonoBehaviour
         }
         else
         {
-            AnmView.instance.ShowMask(0.6f);
+            AnmView.instance.ShowMask(AUILayer.defMaskAlpha);
             AnmView.instance.LoadAnm<FreeSpinComboAnmView>(viewPath, instance);
         }
     }

@@ -38,8 +38,8 @@ public class GetCreditsView : MonoBehaviour
         if (Main.instance.isTestMode)
             return;
 
-        TopestUI.instance.ShowMask(0.6f);
-        instance = TopestUI.instance.LoadUI<GetCreditsView>(viewPath, 0.6f);
+        TopestUI.instance.ShowMask(AUILayer.defMaskAlpha);
+        instance = TopestUI.instance.LoadUI<GetCreditsView>(viewPath, AUILayer.defMaskAlpha);
         instance.credits = credits;
         instance.vipBonus = vipBonus;
         instance.creditsText.text = "+ "+ credits.ToString("n0") + " COINS";

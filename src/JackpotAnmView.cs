@@ -59,7 +59,7 @@ public class JackpotAnmView : MonoBehaviour
 
 	public static void ShowView(float credits)
 	{
-		AnmView.instance.ShowMask(0.6f);
+		AnmView.instance.ShowMask(AUILayer.defMaskAlpha);
 		// Assigns the static instance, which later calls go through; winCredits is set after
 		// loading.
 		instance = AnmView.instance.LoadAnm<JackpotAnmView>(viewPath);

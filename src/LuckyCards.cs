@@ -61,7 +61,7 @@ public class LuckyCards : MonoBehaviour
 
     public static void ShowView()
     {
-        instance = MiniGameView.instance.LoadMiniGame<LuckyCards>(viewPath, 0.6f);
+        instance = MiniGameView.instance.LoadMiniGame<LuckyCards>(viewPath, AUILayer.defMaskAlpha);
     }
 
     /// <summary>

@@ -43,7 +43,7 @@ public class MainMenuView : MonoBehaviour {
         {
             return;
         }
-        instance = TopUI.instance.LoadUI<MainMenuView>(viewPath,0.6f);
+        instance = TopUI.instance.LoadUI<MainMenuView>(viewPath,AUILayer.defMaskAlpha);
         Sound.instances.PlayEffect("button");
     }
 

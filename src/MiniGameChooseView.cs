@@ -40,7 +40,7 @@ public class MiniGameChooseView : MonoBehaviour
     /// <param name="bonusCount"></param>
     public static void ShowView(int bonusCount)
     {
-        MiniGameView.instance.LoadMiniGame<MiniGameChooseView>(viewPath,0.6f).bonusCount = bonusCount;
+        MiniGameView.instance.LoadMiniGame<MiniGameChooseView>(viewPath,AUILayer.defMaskAlpha).bonusCount = bonusCount;
     }
 
     public void ChooseQuickBonusGame()

@@ -20,7 +20,7 @@ public class NetTimeView : MonoBehaviour
         Invoke("ShowTimeOutForm", 6f);
     }
 
-    public static void ShowView(float alpha = 0.6f)
+    public static void ShowView(float alpha = AUILayer.defMaskAlpha)
     {
 
        

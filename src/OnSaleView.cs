@@ -48,7 +48,7 @@ public class OnSaleView : MonoBehaviour
             // With no sale keys, nothing is loaded and the caller gets null.
             return null;
         }
-        var oSale = TopUI.instance.LoadUI<OnSaleView>(viewPath, 0.6f);
+        var oSale = TopUI.instance.LoadUI<OnSaleView>(viewPath, AUILayer.defMaskAlpha);
         oSale.productKey = key;
         oSale.Init();
         return oSale;

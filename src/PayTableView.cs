@@ -62,7 +62,7 @@ public class PayTableView : MonoBehaviour
             // Opening again replaces the current view rather than being ignored.
             Destroy(instance.gameObject);
         }
-        instance = TopUI.instance.LoadUI<PayTableView>(viewPath,0.6f);
+        instance = TopUI.instance.LoadUI<PayTableView>(viewPath,AUILayer.defMaskAlpha);
         Sound.instances.PlayEffect("button");
     }
 

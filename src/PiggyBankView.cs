@@ -23,7 +23,7 @@ public class PiggyBankView : MonoBehaviour
     public static void ShowView()
     {
         Sound.instances.PlayEffect("button");
-        TopUI.instance.LoadUI<PiggyBankView>(viewPath, 0.6f);
+        TopUI.instance.LoadUI<PiggyBankView>(viewPath, AUILayer.defMaskAlpha);
     }
 
     void Buy()

@@ -65,7 +65,7 @@ public class RunTimeTest : MonoBehaviour
             {
                 // A button named X loads "Modules/X/X" through TopUI.
                 string path = "Modules/" + modulesViewButtons[index].gameObject.name + "/" + modulesViewButtons[index].gameObject.name;
-                TopUI.instance.LoadUI<Transform>(path, 0.6f);
+                TopUI.instance.LoadUI<Transform>(path, AUILayer.defMaskAlpha);
                 CloseTestView();
             });
         }

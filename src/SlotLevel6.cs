@@ -78,7 +78,7 @@ public class SlotLevel6 : BaseLevel
 
     void UniFristFreeSpinSpecail()
     {
-        chooseFreeSpinUI = TopUI.instance.LoadUI<SlotLevel6FSChoose>(fsPath, 0.6f).gameObject;
+        chooseFreeSpinUI = TopUI.instance.LoadUI<SlotLevel6FSChoose>(fsPath, AUILayer.defMaskAlpha).gameObject;
     }
 
     public override void FreeSpinEnd()

@@ -32,7 +32,7 @@ public class Turntable : MonoBehaviour
     public static void ShowView(string key, string def, float bet, float vipBet)
     {
         Sound.instances.PlayEffect("button");
-        instance = TopUI.instance.LoadUI<Turntable>(viewPath, 0.6f);
+        instance = TopUI.instance.LoadUI<Turntable>(viewPath, AUILayer.defMaskAlpha);
         instance.tableValues = UnityRemoteConfig.Instance.GetConfigDic(key, def).GetFloats("tableValue", string.Empty);
         instance.bet = bet;
         instance.vipBet = vipBet;
